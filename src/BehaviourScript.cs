@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// Empty MonoBehaviour; it has no behaviour of its own.
+/// </summary>
+public class BehaviourScript : MonoBehaviour
+{
+    
+}
