@@ -78,12 +78,12 @@ public class ButtonService
     private Sprite crossedTick;
 
     private GameObject coinDisplayer;
-    private Slider verticalSlider;
+    private UnityEngine.UI.Slider verticalSlider;
     private IAPController iapController;
     private ShopMoneyDisplay shopMoneyDisplay;
 
 
-    public ButtonService(GameObject backButton, Image mainImage, Sprite selectedTick, Sprite emptyTick, Sprite crossedTick, GameObject coinDisplayer, Transform popUp, OutfitService outfitService, Slider verticalSlider)
+    public ButtonService(GameObject backButton, Image mainImage, Sprite selectedTick, Sprite emptyTick, Sprite crossedTick, GameObject coinDisplayer, Transform popUp, OutfitService outfitService, UnityEngine.UI.Slider verticalSlider)
     {
         this.mainImage = mainImage;
         this.selectedTick = selectedTick;

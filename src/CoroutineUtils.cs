@@ -11,7 +11,7 @@ public static class CoroutineUtils
     /// WaitForSeconds uses scaled time, so while Time.timeScale is zero none of these delays run
     /// out.
     /// </summary>
-    public static IEnumerator isActiveAfterTime(GameObject go, float time, bool isActive)
+    public static IEnumerator isActiveAfterTime(GameObject go, float time, bool isActive = false)
     {
         yield return new WaitForSeconds(time);
         go.SetActive(isActive);

@@ -11,7 +11,7 @@ public class GameController : MonoBehaviour
 
     private CameraController cameraController;
     private PlayerStats playerStats;
-    private PlayerController playerController;
+    private PlayerObstacleInteractionController playerController;
     private PlayerLive playerLive;
     private TimeController timeController;
     private LevelLoader levelLoader;
@@ -57,7 +57,7 @@ public class GameController : MonoBehaviour
         this.requirementsController = new RequirmentsController(gameAreaObjects.requirements, levelLoader);
         this.componentController = new ComponentController(levelLoader.getObstacles(), levelLoader.getCoins(), this.gameAreaObjects.playerPubilcComponents.player.transform);
         this.pauseController = new PauseController(gameAreaObjects, this.iEnumeratorTimer);
-        this.playerController = new PlayerController(gameAreaObjects, playerAnimator);
+        this.playerController = new PlayerObstacleInteractionController(gameAreaObjects, playerAnimator);
         // Created after the pause controller because its constructor registers itself with it.
         this.endGameController = new EndGameController(pauseController, levelLoader, this.gameAreaObjects.playerPubilcComponents.player.transform);
         this.playerStats = new PlayerStats(gameAreaObjects, this.playerController, this.pauseController);
@@ -170,7 +170,7 @@ public class GameController : MonoBehaviour
         return this.playerAnimator;
     }
 
-    public PlayerController getPlayerBaseController()
+    public PlayerObstacleInteractionController getPlayerBaseController()
     {
         return this.playerController;
     }

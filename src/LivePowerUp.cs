@@ -1,4 +1,3 @@
-using Assets.Scripts;
 using UnityEngine;
 
 /// <summary>
@@ -22,7 +21,7 @@ public class LivePowerUp : PowerUp
         PlayerCollidersEvents.instance.StartCoroutine(CoroutineUtils.isActiveAfterTime(GameController.getInstance.getGameAreaObjects().playerPubilcComponents.liveLight, DISABLE_AFTER_TIME));
         playerLive.addLive();
         powerUpBar.enablePowerUp(powerUpEnum);
-        GameController.getInstance.StartCoroutine(CoroutineUtils.callAfterTime(2, new CoroutineUtils.MyFunction(powerUpBar.disablePowerUp), strToHast : powerUpEnum));
+        GameController.getInstance.StartCoroutine(CoroutineUtils.callAfterTime(2, new CoroutineUtils.MyFunction(powerUpBar.disablePowerUp), powerUpEnum: powerUpEnum));
     }
 
     /// <summary>

@@ -20,7 +20,7 @@ public class PauseController {
 	private CameraController cameraController;
 	private TimeController timeController;
 	private PlayerLive playerLive;
-	private PlayerController playerController;
+	private PlayerObstacleInteractionController playerController;
 
 	private readonly IEnumeratorTimer iEnumeratorTimer;
 
@@ -111,7 +111,7 @@ public class PauseController {
 		return this;
 	}
 
-	public PauseController withPlayerController(PlayerController playerController) {
+	public PauseController withPlayerController(PlayerObstacleInteractionController playerController) {
 		this.playerController = playerController;
 		
 		return this;

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using static shop;
+using shop;
 
 public class ShopButton
 {

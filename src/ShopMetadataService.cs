@@ -3,7 +3,7 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using UnityEngine;
 using UnityEngine.UI;
-using static shop;
+using shop;
 using static ShopPopupService;
 
 public class ShopMetadataService {

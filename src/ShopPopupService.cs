@@ -1,6 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
-using static shop;
+using shop;
 
 public class ShopPopupService {
 

@@ -1,14 +1,13 @@
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using Slider = UnityEngine.UI.Slider;
 
 public class ShopTouchManager : MonoBehaviour
 {
     public GameObject player;
     public Image mainImage;
-    public Slider verticalSlider;
-    public Slider horizontalSlider;
+    public UnityEngine.UI.Slider verticalSlider;
+    public UnityEngine.UI.Slider horizontalSlider;
     public GameObject backButton;
     public Sprite selectedTick;
     public Sprite emptyTick;

@@ -97,7 +97,7 @@ public class SoundManager : MonoBehaviour {
         musicVolumeFactor = PlayerPrefsManager.getMusicVolume() / 100f;
     }
 
-    public void playPlayerLoop(AudioClip clip, float volume)
+    public void playPlayerLoop(AudioClip clip, float volume = 1f)
     {
         // Restarts only when the clip actually changes, so repeated calls don't restart the loop
         // from the start.

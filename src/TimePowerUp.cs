@@ -1,4 +1,3 @@
-using Assets.Scripts;
 using UnityEngine;
 
 public class TimePowerUp : PowerUp
@@ -20,7 +19,7 @@ public class TimePowerUp : PowerUp
         timeController.substractTime();
         powerUpBar.enablePowerUp(powerUpEnum);
         SoundManager.instance.playOnce(SoundManager.AudioSourceType.TIME_POWER_UP);
-        GameController.getInstance.StartCoroutine(CoroutineUtils.callAfterTime(2, new CoroutineUtils.MyFunction(powerUpBar.disablePowerUp), strToHast: powerUpEnum));
+        GameController.getInstance.StartCoroutine(CoroutineUtils.callAfterTime(2, new CoroutineUtils.MyFunction(powerUpBar.disablePowerUp), powerUpEnum: powerUpEnum));
     }
 
     public override void onUpdate()

@@ -1,0 +1,187 @@
+// Stand-in for Unity's camera, renderers, assets, audio, particles and animator (UnityEngine): nothing is drawn or
+// played; each keeps the state the game sets and reads back.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace UnityEngine
+{
+    public class Camera : Behaviour
+    {
+        public bool orthographic = true;
+        public float orthographicSize = 5f;
+        public Color backgroundColor = Color.black;
+        public float aspect => (float)Screen.width / Screen.height;
+        public static Camera main => Engine.sceneObjects().Where(g => g.activeInHierarchy && g.tag == "MainCamera").Select(g => g.GetComponent<Camera>()).FirstOrDefault(c => c != null && c.enabled);
+        public Vector3 ScreenToWorldPoint(Vector3 p)
+        {
+            float unit = orthographicSize / (Screen.height / 2f);
+            Vector3 c = transform.position;
+            return new Vector3(c.x + (p.x - Screen.width / 2f) * unit, c.y + (p.y - Screen.height / 2f) * unit, c.z + p.z);
+        }
+        public Vector3 WorldToScreenPoint(Vector3 p)
+        {
+            float unit = orthographicSize / (Screen.height / 2f);
+            Vector3 c = transform.position;
+            return new Vector3((p.x - c.x) / unit + Screen.width / 2f, (p.y - c.y) / unit + Screen.height / 2f, p.z - c.z);
+        }
+        public Vector3 ViewportToWorldPoint(Vector3 p) => ScreenToWorldPoint(new Vector3(p.x * Screen.width, p.y * Screen.height, p.z));
+    }
+
+    public class Material : Object
+    {
+        public Color color = Color.white;
+        public Material() { }
+        public Material(Material m) { color = m.color; name = m.name; }
+    }
+
+    public class Renderer : Component
+    {
+        public bool enabled = true;
+        public int sortingOrder;
+        public string sortingLayerName = "Default";
+        public Material material = new Material();
+        public Material sharedMaterial { get => material; set => material = value; }
+        public bool isVisible => enabled && gameObject.activeInHierarchy;
+        public virtual Bounds bounds => new Bounds(transform.position, Vector3.zero);
+    }
+
+    public class MeshRenderer : Renderer { }
+
+    public class SpriteRenderer : Renderer
+    {
+        public Sprite sprite;
+        public Color color = Color.white;
+        public bool flipX, flipY;
+        public override Bounds bounds
+        {
+            get
+            {
+                if (sprite == null) return new Bounds(transform.position, Vector3.zero);
+                Vector3 s = transform.lossyScale, size = sprite.bounds.size;
+                return new Bounds(transform.TransformPoint(sprite.bounds.center), new Vector3(Math.Abs(size.x * s.x), Math.Abs(size.y * s.y), 0));
+            }
+        }
+    }
+
+    public class Texture : Object { public int width; public int height; }
+    public class Texture2D : Texture { public Texture2D(int width, int height) { this.width = width; this.height = height; } }
+
+    /// <summary>Blank art: only its size, pixel size / pixelsPerUnit, counts.</summary>
+    public class Sprite : Object
+    {
+        public Texture2D texture { get; internal set; }
+        public float pixelsPerUnit { get; internal set; } = 100f;
+        public Rect rect => new Rect(0, 0, texture.width, texture.height);
+        public Bounds bounds => new Bounds(Vector3.zero, new Vector3(texture.width / pixelsPerUnit, texture.height / pixelsPerUnit, 0.2f));
+        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit = 100f) => new Sprite { texture = texture, pixelsPerUnit = pixelsPerUnit, name = texture.name };
+    }
+
+    public class Font : Object { public Material material = new Material(); }
+
+    public class TextAsset : Object
+    {
+        public string text { get; }
+        public byte[] bytes => System.Text.Encoding.UTF8.GetBytes(text);
+        public TextAsset(string text) { this.text = text; }
+    }
+
+    public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
+    public enum TextAlignment { Left, Center, Right }
+    public enum FontStyle { Normal, Bold, Italic, BoldAndItalic }
+
+    public class TextMesh : Component
+    {
+        public string text = "";
+        public Font font;
+        public int fontSize;
+        public float characterSize = 1f;
+        public Color color = Color.white;
+        public TextAnchor anchor;
+        public TextAlignment alignment;
+        public FontStyle fontStyle;
+        public float lineSpacing = 1f;
+    }
+
+    public class AudioClip : Object { public float length; }
+
+    public class AudioSource : Behaviour
+    {
+        public AudioClip clip;
+        public float volume = 1f;
+        public float pitch = 1f;
+        public bool loop;
+        public bool mute;
+        public bool playOnAwake = true;
+        public bool isPlaying { get; private set; }
+        public float time;
+        public void Play() => isPlaying = true;
+        public void Stop() => isPlaying = false;
+        public void Pause() => isPlaying = false;
+        public void UnPause() => isPlaying = true;
+        public void PlayOneShot(AudioClip c) { }
+        public void PlayOneShot(AudioClip c, float volume) { }
+    }
+
+    public class ParticleSystem : Component
+    {
+        public bool isPlaying { get; private set; }
+        public bool isStopped => !isPlaying;
+        public float simulatedTime { get; private set; }
+        internal float radius = 1f;
+        public bool playOnAwake;
+        public void Play() { isPlaying = true; }
+        public void Play(bool withChildren) => Play();
+        public void Stop() { isPlaying = false; }
+        public void Stop(bool withChildren) => Stop();
+        public void Pause() { isPlaying = false; }
+        public void Clear() { }
+        public void Emit(int count) { }
+        public void Simulate(float t) { simulatedTime += t; }
+        public void Simulate(float t, bool withChildren, bool restart) { simulatedTime = restart ? t : simulatedTime + t; }
+        public void Simulate(float t, bool withChildren, bool restart, bool fixedTimeStep) => Simulate(t, withChildren, restart);
+        public ShapeModule shape => new ShapeModule(this);
+        public MainModule main => new MainModule(this);
+
+        /// <summary>Like Unity's modules, a struct that writes through to its system.</summary>
+        public struct ShapeModule
+        {
+            private readonly ParticleSystem system;
+            internal ShapeModule(ParticleSystem system) { this.system = system; }
+            public float radius { get => system.radius; set => system.radius = value; }
+        }
+        public struct MainModule
+        {
+            private readonly ParticleSystem system;
+            internal MainModule(ParticleSystem system) { this.system = system; }
+            public bool loop { get; set; }
+        }
+    }
+
+    public class AnimatorStateInfo
+    {
+        internal string state;
+        public bool IsName(string name) => state == name;
+    }
+
+    public class RuntimeAnimatorController : Object { }
+
+    /// <summary>Keeps its parameters; the current state is the last bool set true.</summary>
+    public class Animator : Behaviour
+    {
+        internal Dictionary<string, object> parameters = new Dictionary<string, object>();
+        internal string state = "";
+        public float speed = 1f;
+        public RuntimeAnimatorController runtimeAnimatorController;
+        public void SetBool(string name, bool value) { parameters[name] = value; if (value) state = name; }
+        public bool GetBool(string name) => parameters.TryGetValue(name, out object v) && (bool)v;
+        public void SetTrigger(string name) { parameters[name] = true; state = name; }
+        public void ResetTrigger(string name) => parameters.Remove(name);
+        public void SetInteger(string name, int value) => parameters[name] = value;
+        public int GetInteger(string name) => parameters.TryGetValue(name, out object v) ? (int)v : 0;
+        public void SetFloat(string name, float value) => parameters[name] = value;
+        public float GetFloat(string name) => parameters.TryGetValue(name, out object v) ? (float)v : 0;
+        public void Play(string name) => state = name;
+        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layer) => new AnimatorStateInfo { state = state };
+    }
+}
