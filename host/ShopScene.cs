@@ -1,0 +1,9 @@
+// Builds the Shop scene's objects, as the scene file would in Unity.
+using UnityEngine;
+
+public static class ShopScene
+{
+    public static void build()
+    {
+    }
+}
