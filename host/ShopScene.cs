@@ -1,9 +1,72 @@
 // Builds the Shop scene's objects, as the scene file would in Unity.
 using UnityEngine;
+using UnityEngine.UI;
 
 public static class ShopScene
 {
     public static void build()
     {
+        GameObject camera = new GameObject("Main Camera") { tag = "MainCamera" };
+        camera.AddComponent<Camera>().orthographicSize = 5;
+
+        GameObject sound = new GameObject("SoundManager");
+        sound.AddComponent<SoundManager>().playerAudioSource = sound.AddComponent<AudioSource>();
+
+        GameObject player = new GameObject("player");
+        foreach (string part in new[] { "body", "arm", "arm2", "head", "jaws", "eyes", "leg", "leg2", "hat" })
+        {
+            GameObject go = new GameObject(part);
+            go.transform.SetParent(player.transform);
+            string sprite = part.TrimEnd('2') + "_standard";
+            go.AddComponent<SpriteRenderer>().sprite = Resources.Load<Sprite>("robot/hero1/" + sprite);
+        }
+
+        Image mainImage = ui("mainImage", ui("Canvas", null)).AddComponent<Image>();
+        GameObject back = ui("back", null);
+        back.AddComponent<Button>();
+        GameObject coins = ui("coins", null);
+        coins.AddComponent<Text>();
+
+        GameObject popUp = ui("popUp", null);
+        GameObject inner = ui("PopUp", ui("PopUp", popUp));
+        ui("CoinText", ui("coinsImages", inner)).AddComponent<Text>();
+        ui("MoneyText", ui("moneyImages", inner)).AddComponent<Text>();
+        ui("Accept", inner).AddComponent<Button>();
+        ui("Reject", inner).AddComponent<Button>();
+        popUp.SetActive(false);
+
+        GameObject audio = new GameObject("audioSources");
+        new GameObject("clean").transform.SetParent(audio.transform);
+        new GameObject("crushers").transform.SetParent(audio.transform);
+        foreach (Transform t in audio.transform) t.gameObject.AddComponent<AudioSource>();
+
+        ShopTouchManager manager = new GameObject("ShopTouchManager").AddComponent<ShopTouchManager>();
+        manager.player = player;
+        manager.mainImage = mainImage;
+        manager.verticalSlider = slider("verticalSlider", manager.onVerticalMove);
+        manager.horizontalSlider = slider("horizontalSlider", manager.onHorizontalMove);
+        manager.backButton = back;
+        manager.selectedTick = tick("selectedTick");
+        manager.emptyTick = tick("emptyTick");
+        manager.crossedTick = tick("crossedTick");
+        manager.popUp = popUp.transform;
+        manager.coinDisplayer = coins;
+        manager.audioSourcesGo = audio;
     }
+
+    private static GameObject ui(string name, GameObject parent)
+    {
+        GameObject go = new GameObject(name, typeof(RectTransform));
+        if (parent != null) go.transform.SetParent(parent.transform);
+        return go;
+    }
+
+    private static UnityEngine.UI.Slider slider(string name, System.Action moved)
+    {
+        UnityEngine.UI.Slider s = ui(name, null).AddComponent<UnityEngine.UI.Slider>();
+        s.onValueChanged.AddListener(_ => moved());
+        return s;
+    }
+
+    private static Sprite tick(string name) => Sprite.Create(new Texture2D(40, 40) { name = name }, new Rect(0, 0, 40, 40), new Vector2(0.5f, 0.5f));
 }

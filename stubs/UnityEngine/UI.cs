@@ -15,7 +15,7 @@ namespace UnityEngine.Events
         public void RemoveListener(UnityAction call) => listeners.Remove(call);
         public void RemoveAllListeners() => listeners.Clear();
         public void Invoke() { foreach (UnityAction a in listeners.ToArray()) a(); }
-        object ICopyable.copy() => new UnityEvent();
+        object ICopyable.copy() => Activator.CreateInstance(GetType());
     }
 
     public class UnityEvent<T0> : ICopyable
