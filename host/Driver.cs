@@ -107,6 +107,7 @@ public static class Driver
     public static void click(string name)
     {
         Button button = require(name).GetComponent<Button>() ?? throw new ArgumentException(name + " is no button");
+        if (!button.enabled || !button.interactable) throw new ArgumentException(name + " is disabled");
         button.onClick.Invoke();
         settle();
     }
