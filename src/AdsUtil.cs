@@ -53,7 +53,7 @@ public static class AdsUtil {
         options.resultCallback = (result) => nextLevelVideoResultMainMenu(result, button);
 
         Advertisement.Show("nextLevelRewarderVideo", options);
-        postNextVideoActionFromMainMenu1 += postNextVideoActionFromMainMenu;
+        postNextVideoActionFromMainMenu1 = postNextVideoActionFromMainMenu;
         } else {
             postNextVideoActionFromMainMenu.Invoke(button);
         }

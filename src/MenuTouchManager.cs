@@ -102,6 +102,7 @@ public class MenuTouchManager
                 string country = string.Empty;
                 country = "market://details?id=com.norredor.myrobot";
                 Application.OpenURL(country);
+                isRateWindow = false;
                 RateService.getInstance.turnOffRating();
             }
             else

@@ -31,9 +31,18 @@ namespace UnityEngine.Advertisements
         public static void Show(string placementId, ShowOptions options)
         {
             Console.WriteLine("[Ad] " + (placementId ?? "video") + ": " + result);
-            options?.resultCallback?.Invoke(result);
+            ShowResult r = result;
+            if (options?.resultCallback != null) ended.Add(() => options.resultCallback(r));
         }
-        internal static void reset() { isInitialized = false; result = ShowResult.Finished; }
+        /// <summary>As after a video, the result comes at the end of the frame that showed it, not inside Show.</summary>
+        private static readonly List<Action> ended = new List<Action>();
+        internal static void endOfFrame()
+        {
+            List<Action> now = new List<Action>(ended);
+            ended.Clear();
+            foreach (Action a in now) try { a(); } catch (Exception ex) { Debug.LogException(ex); }
+        }
+        internal static void reset() { isInitialized = false; result = ShowResult.Finished; ended.Clear(); }
     }
 }
 
