@@ -46,7 +46,7 @@ namespace UnityEngine
         internal virtual Vector2 halfSize => Vector2.zero;
         internal Vector2 center => transform.TransformPoint(offset);
         public Bounds bounds { get { Vector2 h = halfSize; return new Bounds(center, new Vector3(h.x * 2, h.y * 2, 0)); } }
-        internal virtual bool contains(Vector2 p) => bounds.Contains(p);
+        internal virtual bool contains(Vector2 p) => halfSize.x > 0 && halfSize.y > 0 && bounds.Contains(p);
         public bool OverlapPoint(Vector2 p) => contains(p);
     }
 
@@ -61,7 +61,7 @@ namespace UnityEngine
         public float radius = 0.5f;
         internal float worldRadius { get { Vector3 s = transform.lossyScale; return radius * Math.Max(Math.Abs(s.x), Math.Abs(s.y)); } }
         internal override Vector2 halfSize => new Vector2(worldRadius, worldRadius);
-        internal override bool contains(Vector2 p) => Vector2.Distance(p, center) <= worldRadius;
+        internal override bool contains(Vector2 p) => Vector2.Distance(p, center) < worldRadius;
     }
 
     public class PolygonCollider2D : BoxCollider2D { }
