@@ -93,14 +93,13 @@ public class EndGameController
                 {
                     result = 1f;
                     float time = this.pauseController.getTime();
-                    // At or under gold time the result stays 1 and the level data is not written
-                    // here.
+                    // At or under gold time the result stays 1.
                     if (time > this.goldTime)
                     {
                         float interval = time - this.goldTime;
                         result -= interval / this.goldTime;
-                        this.updateLevelJson(result);
                     }
+                    this.updateLevelJson(result);
                     break;
                 }
 
@@ -145,6 +144,8 @@ public class EndGameController
     {
 
         GameController.endGame = true;
+        this.calculatePlayerResult(gameType);
+        this.levelJson.money = this.pauseController.getCoins();
         switch (getFinalResult(gameType))
         {
             case FinalResult.GOLD:

@@ -86,9 +86,9 @@ public class PauseController {
 		timeText.GetComponent<Renderer>().sortingOrder = 40;
 		coinText.GetComponent<Renderer>().sortingOrder = 40;
 
-		goldStars[0] = star1.GetComponentInChildren<Transform>().gameObject;
-		goldStars[1] = star2.GetComponentInChildren<Transform>().gameObject;
-		goldStars[2] = star3.GetComponentInChildren<Transform>().gameObject;
+		goldStars[0] = star1.GetComponentInChildren<Transform>(true).gameObject;
+		goldStars[1] = star2.GetComponentInChildren<Transform>(true).gameObject;
+		goldStars[2] = star3.GetComponentInChildren<Transform>(true).gameObject;
 
 		pauseComponent = gameAreaObjects.pauseComponents.pauseComponent;
 	}

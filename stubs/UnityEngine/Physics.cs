@@ -53,7 +53,17 @@ namespace UnityEngine
     public class BoxCollider2D : Collider2D
     {
         public Vector2 size = Vector2.one;
-        internal override Vector2 halfSize { get { Vector3 s = transform.lossyScale; return new Vector2(Math.Abs(size.x * s.x) / 2, Math.Abs(size.y * s.y) / 2); } }
+        /// <summary>Half the box that holds the turned box: a box turned by 90 degrees lies across.</summary>
+        internal override Vector2 halfSize
+        {
+            get
+            {
+                Vector3 s = transform.lossyScale;
+                float hx = Math.Abs(size.x * s.x) / 2, hy = Math.Abs(size.y * s.y) / 2, a = transform.eulerAngles.z * Mathf.Deg2Rad;
+                float c = Math.Abs(Mathf.Cos(a)), n = Math.Abs(Mathf.Sin(a));
+                return new Vector2(c * hx + n * hy, n * hx + c * hy);
+            }
+        }
     }
 
     public class CircleCollider2D : Collider2D
@@ -186,6 +196,7 @@ namespace UnityEngine
                     if (a.transform.IsChildOf(b.transform) || b.transform.IsChildOf(a.transform)) continue;
                     if (!overlap(a, b, out Vector2 push)) continue;
                     bool trigger = a.isTrigger || b.isTrigger;
+                    Vector2 relative = (ba != null ? ba.velocity : Vector2.zero) - (bb != null ? bb.velocity : Vector2.zero);
                     if (!trigger)
                     {
                         bool aMoves = ba != null && ba.bodyType == RigidbodyType2D.Dynamic && !ba.GetComponents<Joint2D>().Any(x => x.enabled);
@@ -196,7 +207,6 @@ namespace UnityEngine
                     (Collider2D, Collider2D) key = (a, b);
                     now.Add(key);
                     bool entered = !touching.Contains(key);
-                    Vector2 relative = (ba != null ? ba.velocity : Vector2.zero) - (bb != null ? bb.velocity : Vector2.zero);
                     if (trigger)
                         messages.Add(() => { triggerMessage(a, b, entered ? "OnTriggerEnter2D" : "OnTriggerStay2D"); });
                     else if (entered)

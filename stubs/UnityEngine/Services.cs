@@ -31,9 +31,13 @@ namespace UnityEngine.Advertisements
         public static void Show(string placementId, ShowOptions options)
         {
             Console.WriteLine("[Ad] " + (placementId ?? "video") + ": " + result);
-            options?.resultCallback?.Invoke(result);
+            ShowResult shown = result;
+            if (options?.resultCallback != null) played += () => options.resultCallback(shown);
         }
-        internal static void reset() { isInitialized = false; result = ShowResult.Finished; }
+        /// <summary>The video ends at the end of the frame that showed it; then its callback runs.</summary>
+        private static Action played;
+        internal static void endOfFrame() { Action done = played; played = null; done?.Invoke(); }
+        internal static void reset() { isInitialized = false; result = ShowResult.Finished; played = null; }
     }
 }
 

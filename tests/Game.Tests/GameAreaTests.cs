@@ -1,0 +1,153 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+/// <summary>Plays levels of the GameArea scene as a player would: waits, holds to fly, taps the overlay's buttons.</summary>
+public class GameAreaTests
+{
+    private static Transform player;
+
+    private static void play(int world, int level)
+    {
+        TestGame.freshPrefs();
+        BesidesScene.worldNumber = world;
+        BesidesScene.levelNumber = level;
+        Driver.start(1);
+        Driver.hold(2);
+        player = Driver.find("player").transform;
+    }
+
+    /// <summary>Flies on at about height y, holding whenever the robot is below it, until it passes x.</summary>
+    private static void flyTo(float x, float y)
+    {
+        Rigidbody2D body = player.GetComponent<Rigidbody2D>();
+        while (player.position.x < x) if (player.position.y + body.velocity.y / 5 < y) Driver.hold(2); else Driver.wait(2);
+    }
+
+    private static void runTo(float x)
+    {
+        for (int i = 0; i < 3000 && player.position.x < x; i++) Driver.wait(1);
+    }
+
+    private static bool shown(string name) => Driver.find(name) != null;
+
+    private static string text(string name) => TestGame.component<TextMesh>(name).text;
+
+    /// <summary>Level 1 of world 1: the coin line over the first box, the single coin before the end, about 14 s.</summary>
+    private static void finishFirstLevel()
+    {
+        play(1, 1);
+        flyTo(24, 0);
+        runTo(45);
+        flyTo(49, 0);
+        runTo(61);
+    }
+
+    [Fact]
+    public void finishingGradesTheRunSavesItAndShowsTheStarsOneByOne()
+    {
+        finishFirstLevel();
+        Driver.wait(35);
+        Assert.True(shown("star1Anim") && !shown("star2Anim"));
+        Driver.wait(60);
+        Assert.True(shown("star1Anim") && shown("star2Anim") && shown("star3Anim"));
+        Assert.True(shown("play") && shown("restart") && shown("menu"));
+        LevelJson saved = PlayerPrefsManager.getLevelStats().worlds[0].levels[0];
+        Assert.Equal((3, 1f, 1200f), (saved.stars, saved.result, saved.money));
+        Assert.Equal(1200, PlayerPrefsManager.getNumberOfCoins());
+        Assert.Equal(2, PlayerPrefsManager.checkWhichLevelIsUnlocked(1));
+    }
+
+    [Fact]
+    public void aCoinAddsTwoHundred()
+    {
+        play(1, 1);
+        flyTo(20.2f, 0);
+        Assert.Equal("200", text("moneyText"));
+        flyTo(24, 0);
+        Assert.Equal("1000", text("moneyText"));
+        Assert.False(shown("coin-line/coin"));
+    }
+
+    [Fact]
+    public void speedRaisesTheTopSpeedForThirtyUnits()
+    {
+        play(1, 3);
+        flyTo(10, 0);
+        Driver.wait(30);
+        Assert.Equal(7, player.GetComponent<Rigidbody2D>().velocity.x, 2);
+        Assert.Equal(Color.white, TestGame.component<SpriteRenderer>("hud/speed").color);
+        flyTo(17, 0);
+        runTo(40);
+        Driver.wait(2);
+        Assert.Equal(5, player.GetComponent<Rigidbody2D>().velocity.x, 2);
+        Assert.NotEqual(Color.white, TestGame.component<SpriteRenderer>("hud/speed").color);
+    }
+
+    [Fact]
+    public void aBoxHurtsAndStopsTheRobot()
+    {
+        play(1, 1);
+        Driver.wait(300);
+        Assert.InRange(player.position.x, 14.5f, 15.5f);
+        Assert.Equal(0.88f, GameController.getInstance.getPlayerLive().getPlayerLive(), 2);
+        Assert.Equal(0.88f, Driver.find("playerLiveBar").transform.localScale.x, 2);
+    }
+
+    [Fact]
+    public void atNoLifeTheRobotBreaksAndEveryFourthFailureShowsAVideo()
+    {
+        TextWriter stdout = Console.Out;
+        StringWriter log = new StringWriter();
+        Console.SetOut(log);
+        try
+        {
+            play(1, 20);
+            BesidesScene.failNumber = 3;
+            // Burnt by the fire, then the fire-wall; over the wall, the rocket and the white laser finish it.
+            Driver.wait(450);
+            Driver.hold(60);
+            Driver.wait(100);
+            Driver.hold(60);
+            for (int i = 0; i < 600 && player.gameObject.activeSelf; i++) Driver.wait(1);
+        }
+        finally { Console.SetOut(stdout); }
+        Assert.False(player.gameObject.activeSelf);
+        Assert.Null(Driver.find("head").transform.parent);
+        Assert.True(shown("pauseComponent") && shown("restart") && shown("menu"));
+        Assert.False(TestGame.component<Collider2D>("play").enabled);
+        Assert.Contains("[Ad] video", log.ToString());
+        Driver.tap("restart");
+        Assert.Equal("Level 20", text("levelNumber"));
+    }
+
+    [Fact]
+    public void escapePausesAndPlayResumes()
+    {
+        play(1, 1);
+        Driver.wait(60);
+        Driver.escape();
+        float x = player.position.x;
+        string time = text("timeStats");
+        Driver.wait(60);
+        Assert.True(shown("pauseComponent"));
+        Assert.Equal((x, time), (player.position.x, text("timeStats")));
+        Driver.tap("play");
+        Driver.wait(30);
+        Assert.False(shown("pauseComponent"));
+        Assert.True(player.position.x > x + 1);
+        Driver.tap("pause");
+        Assert.True(shown("pauseComponent"));
+    }
+
+    [Fact]
+    public void playAfterTheFinishGoesToTheNextLevel()
+    {
+        finishFirstLevel();
+        Driver.wait(90);
+        Driver.tap("play");
+        Assert.Equal((1, 2), (BesidesScene.worldNumber, BesidesScene.levelNumber));
+        Assert.Equal("Level 2", text("levelNumber"));
+    }
+}
