@@ -31,13 +31,18 @@ namespace UnityEngine.Advertisements
         public static void Show(string placementId, ShowOptions options)
         {
             Console.WriteLine("[Ad] " + (placementId ?? "video") + ": " + result);
-            ShowResult shown = result;
-            if (options?.resultCallback != null) played += () => options.resultCallback(shown);
+            ShowResult r = result;
+            if (options?.resultCallback != null) ended.Add(() => options.resultCallback(r));
         }
-        /// <summary>The video ends at the end of the frame that showed it; then its callback runs.</summary>
-        private static Action played;
-        internal static void endOfFrame() { Action done = played; played = null; done?.Invoke(); }
-        internal static void reset() { isInitialized = false; result = ShowResult.Finished; played = null; }
+        /// <summary>As after a video, the result comes at the end of the frame that showed it, not inside Show.</summary>
+        private static readonly List<Action> ended = new List<Action>();
+        internal static void endOfFrame()
+        {
+            List<Action> now = new List<Action>(ended);
+            ended.Clear();
+            foreach (Action a in now) try { a(); } catch (Exception ex) { Debug.LogException(ex); }
+        }
+        internal static void reset() { isInitialized = false; result = ShowResult.Finished; ended.Clear(); }
     }
 }
 
