@@ -42,9 +42,6 @@ namespace UnityEngine
         public static void SetInt(string key, int value) => set(key, JsonValue.Create(value));
         public static void SetFloat(string key, float value) => set(key, JsonValue.Create(value));
         public static void SetString(string key, string value) => set(key, JsonValue.Create(value));
-        public static bool HasKey(string key) => data.ContainsKey(key);
-        public static void DeleteKey(string key) { data.Remove(key); Save(); }
-        public static void DeleteAll() { data.Clear(); Save(); }
     }
 
     public static class JsonUtility
@@ -66,7 +63,6 @@ namespace UnityEngine
             fill(o, JsonNode.Parse(json) as JsonObject ?? throw new ArgumentException("JSON parse error: not an object"));
             return o;
         }
-        public static void FromJsonOverwrite(string json, object o) => fill(o, (JsonObject)JsonNode.Parse(json));
 
         private static void fill(object o, JsonObject json)
         {

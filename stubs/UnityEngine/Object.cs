@@ -8,13 +8,10 @@ using System.Reflection;
 namespace UnityEngine
 {
     [AttributeUsage(AttributeTargets.Field)] public class SerializeField : Attribute { }
-    [AttributeUsage(AttributeTargets.Field)] public class HideInInspector : Attribute { }
     [AttributeUsage(AttributeTargets.Field)] public class HeaderAttribute : Attribute { public HeaderAttribute(string h) { } }
     [AttributeUsage(AttributeTargets.Field)] public class TooltipAttribute : Attribute { public TooltipAttribute(string t) { } }
     [AttributeUsage(AttributeTargets.Field)] public class RangeAttribute : Attribute { public RangeAttribute(float a, float b) { } }
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)] public class RequireComponent : Attribute { public Type requiredType; public RequireComponent(Type t) { requiredType = t; } }
-
-    public enum HideFlags { None = 0, HideAndDontSave = 61 }
 
     public class Object
     {
@@ -22,7 +19,6 @@ namespace UnityEngine
         private readonly int instanceId = ++nextId;
         internal bool destroyed;
         public virtual string name { get; set; }
-        public HideFlags hideFlags { get; set; }
 
         public int GetInstanceID() => instanceId;
         public override string ToString() => name;
@@ -35,15 +31,10 @@ namespace UnityEngine
         public override int GetHashCode() => instanceId;
 
         public static T Instantiate<T>(T original) where T : Object => (T)Engine.instantiate(original, null, null, null);
-        public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Engine.instantiate(original, null, null, parent);
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => (T)Engine.instantiate(original, position, rotation, null);
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object => (T)Engine.instantiate(original, position, rotation, parent);
         public static void Destroy(Object o) => Engine.destroyAtEndOfFrame(o);
-        public static void Destroy(Object o, float t) => Engine.destroyAtEndOfFrame(o);
-        public static void DestroyImmediate(Object o) => Engine.destroyNow(o);
         public static void DontDestroyOnLoad(Object o) { GameObject go = o is Component c ? c.gameObject : o as GameObject; if (go != null) go.transform.root.gameObject.dontDestroy = true; }
         public static Object FindObjectOfType(Type type) => Engine.sceneObjects().SelectMany(g => g.components).FirstOrDefault(c => type.IsInstanceOfType(c) && c.gameObject.activeInHierarchy);
-        public static T FindObjectOfType<T>() where T : Object => (T)FindObjectOfType(typeof(T));
         public static T[] FindObjectsOfType<T>() where T : Object => Engine.sceneObjects().SelectMany(g => g.components).OfType<T>().ToArray();
     }
 
@@ -56,7 +47,6 @@ namespace UnityEngine
         public string tag = "Untagged";
         public int layer;
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name) : this(name, new Type[0]) { }
         public GameObject(string name, params Type[] types) : this(name, !Engine.loadingAsset, types) { }
         internal GameObject(string name, bool inScene, params Type[] types)
@@ -74,7 +64,6 @@ namespace UnityEngine
         public GameObject gameObject => this;
         public bool activeSelf => activeSelfValue;
         public bool activeInHierarchy => activeSelfValue && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
-        public bool isStatic { get; set; }
 
         public void SetActive(bool value)
         {
@@ -99,7 +88,6 @@ namespace UnityEngine
 
         public T GetComponent<T>() => (T)(object)GetComponent(typeof(T));
         public Component GetComponent(Type type) => components.FirstOrDefault(c => type.IsInstanceOfType(c) && !c.destroyed);
-        public Component GetComponent(string type) => components.FirstOrDefault(c => c.GetType().Name == type && !c.destroyed);
         public T[] GetComponents<T>() => components.Where(c => c is T && !c.destroyed).Cast<T>().ToArray();
         public T GetComponentInChildren<T>(bool includeInactive = false) => GetComponentsInChildren<T>(includeInactive).FirstOrDefault();
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) => GetComponentsInChildren(typeof(T), includeInactive).Cast<T>().ToArray();
@@ -116,13 +104,6 @@ namespace UnityEngine
             foreach (Transform child in go.transform.children) collect(child.gameObject, type, includeInactive, found);
         }
         public T GetComponentInParent<T>() { for (Transform t = transform; t != null; t = t.parent) { T c = t.GetComponent<T>(); if (c != null) return c; } return default; }
-
-        public static GameObject Find(string name) => Engine.sceneObjects().FirstOrDefault(g => g.name == name && g.activeInHierarchy);
-        public static GameObject FindWithTag(string tag) => FindGameObjectWithTag(tag);
-        public static GameObject FindGameObjectWithTag(string tag) => Engine.sceneObjects().FirstOrDefault(g => g.tag == tag && g.activeInHierarchy);
-        public static GameObject[] FindGameObjectsWithTag(string tag) => Engine.sceneObjects().Where(g => g.tag == tag && g.activeInHierarchy).ToArray();
-
-        public void SendMessage(string method, object value = null) => Engine.send(this, method, value);
     }
 
     public class Component : Object
@@ -134,12 +115,9 @@ namespace UnityEngine
         public bool CompareTag(string t) => gameObject.CompareTag(t);
         public T GetComponent<T>() => gameObject.GetComponent<T>();
         public Component GetComponent(Type type) => gameObject.GetComponent(type);
-        public Component GetComponent(string type) => gameObject.GetComponent(type);
         public T[] GetComponents<T>() => gameObject.GetComponents<T>();
-        public T GetComponentInChildren<T>(bool includeInactive = false) => gameObject.GetComponentInChildren<T>(includeInactive);
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) => gameObject.GetComponentsInChildren<T>(includeInactive);
         public T GetComponentInParent<T>() => gameObject.GetComponentInParent<T>();
-        public void SendMessage(string method, object value = null) => gameObject.SendMessage(method, value);
     }
 
     public class Behaviour : Component
@@ -173,17 +151,11 @@ namespace UnityEngine
         internal bool awoken, started;
 
         public Coroutine StartCoroutine(IEnumerator routine) => Engine.startCoroutine(this, routine);
-        public void StopCoroutine(Coroutine routine) { if (routine != null) routine.done = true; }
-        public void StopCoroutine(IEnumerator routine) => Engine.stopCoroutines(this, routine);
         public void StopAllCoroutines() => Engine.stopCoroutines(this, null);
-        public void Invoke(string method, float time) => StartCoroutine(invokeLater(method, time));
-        private IEnumerator invokeLater(string method, float time) { yield return new WaitForSeconds(time); Engine.call(this, method); }
-        public static void print(object message) => Debug.Log(message);
     }
 
     public class YieldInstruction { }
     public class WaitForSeconds : YieldInstruction { internal float seconds; public WaitForSeconds(float seconds) { this.seconds = seconds; } }
     public class WaitForSecondsRealtime : YieldInstruction { internal float seconds; public WaitForSecondsRealtime(float seconds) { this.seconds = seconds; } }
     public class WaitForEndOfFrame : YieldInstruction { }
-    public class WaitForFixedUpdate : YieldInstruction { }
 }

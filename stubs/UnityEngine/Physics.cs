@@ -7,9 +7,8 @@ using System.Linq;
 namespace UnityEngine
 {
     public enum RigidbodyType2D { Dynamic = 0, Kinematic = 1, Static = 2 }
-    public enum RigidbodyInterpolation2D { None = 0, Interpolate = 1, Extrapolate = 2 }
+    public enum RigidbodyInterpolation2D { Interpolate = 1 }
     public enum ForceMode2D { Force = 0, Impulse = 1 }
-    public enum CollisionDetectionMode2D { Discrete = 0, Continuous = 1 }
 
     public class Rigidbody2D : Component
     {
@@ -19,35 +18,25 @@ namespace UnityEngine
         public float gravityScale = 1f;
         public float mass = 1f;
         public float drag;
-        public float angularDrag = 0.05f;
         public bool freezeRotation;
         public bool simulated = true;
         public RigidbodyInterpolation2D interpolation;
-        public CollisionDetectionMode2D collisionDetectionMode;
         public bool isKinematic { get => bodyType == RigidbodyType2D.Kinematic; set => bodyType = value ? RigidbodyType2D.Kinematic : RigidbodyType2D.Dynamic; }
-        public Vector2 position { get => transform.position; set => transform.position = new Vector3(value.x, value.y, transform.position.z); }
-        public float rotation { get => transform.eulerAngles.z; set => transform.eulerAngles = new Vector3(0, 0, value); }
         public void AddForce(Vector2 force) => AddForce(force, ForceMode2D.Force);
         public void AddForce(Vector2 force, ForceMode2D mode) { if (bodyType == RigidbodyType2D.Dynamic) velocity += mode == ForceMode2D.Impulse ? force / mass : force / mass * Time.fixedDeltaTime; }
         public void AddTorque(float torque) => AddTorque(torque, ForceMode2D.Force);
         public void AddTorque(float torque, ForceMode2D mode) { if (bodyType == RigidbodyType2D.Dynamic) angularVelocity += mode == ForceMode2D.Impulse ? torque / mass : torque / mass * Time.fixedDeltaTime * Mathf.Rad2Deg; }
-        public void MovePosition(Vector2 p) => position = p;
-        public void MoveRotation(float angle) => rotation = angle;
-        public void Sleep() => velocity = Vector2.zero;
-        public void WakeUp() { }
     }
 
     public class Collider2D : Behaviour
     {
         public bool isTrigger;
         public Vector2 offset;
-        public bool usedByEffector;
         public Rigidbody2D attachedRigidbody => GetComponentInParent<Rigidbody2D>();
         internal virtual Vector2 halfSize => Vector2.zero;
         internal Vector2 center => transform.TransformPoint(offset);
         public Bounds bounds { get { Vector2 h = halfSize; return new Bounds(center, new Vector3(h.x * 2, h.y * 2, 0)); } }
         internal virtual bool contains(Vector2 p) => halfSize.x > 0 && halfSize.y > 0 && bounds.Contains(p);
-        public bool OverlapPoint(Vector2 p) => contains(p);
     }
 
     public class BoxCollider2D : Collider2D
@@ -74,46 +63,24 @@ namespace UnityEngine
         internal override bool contains(Vector2 p) => Vector2.Distance(p, center) < worldRadius;
     }
 
-    public class PolygonCollider2D : BoxCollider2D { }
-    public class EdgeCollider2D : BoxCollider2D { }
-
     public class Joint2D : Behaviour
     {
-        public Rigidbody2D connectedBody;
-        public bool enableCollision;
     }
     public class HingeJoint2D : Joint2D
     {
-        public bool useMotor;
-        public bool useLimits;
-        public Vector2 anchor;
-        public Vector2 connectedAnchor;
     }
-    public class SpringJoint2D : Joint2D { public float distance; public float frequency; }
-    public class DistanceJoint2D : Joint2D { public float distance; }
-
-    public class ContactPoint2D { public Vector2 point; public Vector2 normal; }
 
     public class Collision2D
     {
         public Collider2D collider { get; internal set; }
-        public Collider2D otherCollider { get; internal set; }
-        public Rigidbody2D rigidbody => collider.attachedRigidbody;
-        public Rigidbody2D otherRigidbody => otherCollider.attachedRigidbody;
         public GameObject gameObject => collider.gameObject;
-        public Transform transform => collider.transform;
         public Vector2 relativeVelocity { get; internal set; }
-        public ContactPoint2D[] contacts { get; internal set; } = new ContactPoint2D[0];
-        public ContactPoint2D GetContact(int i) => contacts[i];
     }
 
     public struct RaycastHit2D
     {
         public Collider2D collider { get; internal set; }
-        public Vector2 point { get; internal set; }
-        public float distance { get; internal set; }
         public Transform transform => collider?.transform;
-        public Rigidbody2D rigidbody => collider?.attachedRigidbody;
         public static implicit operator bool(RaycastHit2D hit) => hit.collider != null;
     }
 
@@ -135,12 +102,11 @@ namespace UnityEngine
             {
                 Vector2 p = origin + dir * d;
                 Collider2D hit = colliders().Where(c => c.contains(p)).OrderBy(c => c.transform.position.z).FirstOrDefault();
-                if (hit != null) return new RaycastHit2D { collider = hit, point = p, distance = d };
+                if (hit != null) return new RaycastHit2D { collider = hit };
                 if (reach == 0) break;
             }
             return new RaycastHit2D();
         }
-        public static Collider2D OverlapPoint(Vector2 p) => colliders().FirstOrDefault(c => c.contains(p));
 
         internal static void reset() => touching.Clear();
 
@@ -249,8 +215,8 @@ namespace UnityEngine
 
         private static void collisionMessage(Collider2D a, Collider2D b, Vector2 relative, string message)
         {
-            deliver(a, message, new Collision2D { collider = b, otherCollider = a, relativeVelocity = -relative });
-            deliver(b, message, new Collision2D { collider = a, otherCollider = b, relativeVelocity = relative });
+            deliver(a, message, new Collision2D { collider = b, relativeVelocity = -relative });
+            deliver(b, message, new Collision2D { collider = a, relativeVelocity = relative });
         }
     }
 }

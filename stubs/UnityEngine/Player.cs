@@ -8,31 +8,25 @@ namespace UnityEngine
     {
         public static float timeScale = 1f;
         public static float time { get; private set; }
-        public static float unscaledTime { get; private set; }
         public static float realtimeSinceStartup { get; private set; }
-        public static float timeSinceLevelLoad => time - levelLoadTime;
-        internal static float levelLoadTime;
         public static float deltaTime => Engine.frameTime * timeScale;
         public static float unscaledDeltaTime => Engine.frameTime;
         public static float fixedDeltaTime { get; set; } = Engine.frameTime;
-        public static float fixedUnscaledDeltaTime => Engine.frameTime;
-        public static int frameCount => Engine.frameCount;
-        internal static void advance() { time += deltaTime; unscaledTime += Engine.frameTime; realtimeSinceStartup += Engine.frameTime; }
-        internal static void reset() { timeScale = 1f; time = unscaledTime = realtimeSinceStartup = levelLoadTime = 0; }
+        internal static void advance() { time += deltaTime; realtimeSinceStartup += Engine.frameTime; }
+        internal static void reset() { timeScale = 1f; time = realtimeSinceStartup = 0; }
     }
 
-    public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+    public enum TouchPhase { Began, Moved, Stationary, Ended }
 
     public struct Touch
     {
-        public int fingerId { get; set; }
         public Vector2 position { get; set; }
         public Vector2 deltaPosition { get; set; }
         public TouchPhase phase { get; set; }
         public int tapCount { get; set; }
     }
 
-    public enum KeyCode { None = 0, Escape = 27, Space = 32, Mouse0 = 323 }
+    public enum KeyCode { Escape = 27 }
 
     public static class Input
     {
@@ -58,13 +52,6 @@ namespace UnityEngine
         public static Touch[] touches => (Touch[])current.Clone();
         public static Touch GetTouch(int i) => current[i];
         public static bool GetKey(KeyCode key) => keys.Contains(key);
-        public static bool GetKeyDown(KeyCode key) => keys.Contains(key);
-        public static bool GetKeyUp(KeyCode key) => false;
-        public static bool GetMouseButton(int button) => false;
-        public static bool GetMouseButtonDown(int button) => false;
-        public static bool GetMouseButtonUp(int button) => false;
-        public static Vector3 mousePosition => Vector3.zero;
-        public static bool multiTouchEnabled { get; set; }
     }
 
     public static class SleepTimeout { public const int NeverSleep = -1; public const int SystemSetting = -2; }
@@ -74,19 +61,15 @@ namespace UnityEngine
         public static int width = 1280;
         public static int height = 720;
         public static int sleepTimeout = SleepTimeout.SystemSetting;
-        public static float dpi => 160f;
     }
 
-    public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13 }
+    public enum RuntimePlatform { OSXPlayer = 1, IPhonePlayer = 8, Android = 11 }
 
     public static class Application
     {
         public static int targetFrameRate = -1;
         public static RuntimePlatform platform => RuntimePlatform.Android;
-        public static bool isEditor => false;
-        public static string version => "1.0";
         public static void OpenURL(string url) => Console.WriteLine("[OpenURL] " + url);
-        public static void Quit() => Console.WriteLine("[Quit]");
     }
 
     public static class Debug
@@ -95,9 +78,5 @@ namespace UnityEngine
         public static void LogWarning(object message) => Console.WriteLine("[Warning] " + message);
         public static void LogError(object message) => Console.WriteLine("[Error] " + message);
         public static void LogException(Exception ex) => Console.WriteLine("[Exception] " + ex);
-        public static void Log(object message, Object context) => Log(message);
-        public static void DrawLine(Vector3 a, Vector3 b) { }
-        public static void DrawLine(Vector3 a, Vector3 b, Color c) { }
-        public static void DrawRay(Vector3 a, Vector3 b) { }
     }
 }

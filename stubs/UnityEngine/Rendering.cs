@@ -10,8 +10,6 @@ namespace UnityEngine
     {
         public bool orthographic = true;
         public float orthographicSize = 5f;
-        public Color backgroundColor = Color.black;
-        public float aspect => (float)Screen.width / Screen.height;
         public static Camera main => Engine.sceneObjects().Where(g => g.activeInHierarchy && g.tag == "MainCamera").Select(g => g.GetComponent<Camera>()).FirstOrDefault(c => c != null && c.enabled);
         public Vector3 ScreenToWorldPoint(Vector3 p)
         {
@@ -25,24 +23,18 @@ namespace UnityEngine
             Vector3 c = transform.position;
             return new Vector3((p.x - c.x) / unit + Screen.width / 2f, (p.y - c.y) / unit + Screen.height / 2f, p.z - c.z);
         }
-        public Vector3 ViewportToWorldPoint(Vector3 p) => ScreenToWorldPoint(new Vector3(p.x * Screen.width, p.y * Screen.height, p.z));
     }
 
     public class Material : Object
     {
-        public Color color = Color.white;
         public Material() { }
-        public Material(Material m) { color = m.color; name = m.name; }
     }
 
     public class Renderer : Component
     {
         public bool enabled = true;
         public int sortingOrder;
-        public string sortingLayerName = "Default";
         public Material material = new Material();
-        public Material sharedMaterial { get => material; set => material = value; }
-        public bool isVisible => enabled && gameObject.activeInHierarchy;
         public virtual Bounds bounds => new Bounds(transform.position, Vector3.zero);
     }
 
@@ -52,7 +44,6 @@ namespace UnityEngine
     {
         public Sprite sprite;
         public Color color = Color.white;
-        public bool flipX, flipY;
         public override Bounds bounds
         {
             get
@@ -82,13 +73,10 @@ namespace UnityEngine
     public class TextAsset : Object
     {
         public string text { get; }
-        public byte[] bytes => System.Text.Encoding.UTF8.GetBytes(text);
         public TextAsset(string text) { this.text = text; }
     }
 
-    public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
-    public enum TextAlignment { Left, Center, Right }
-    public enum FontStyle { Normal, Bold, Italic, BoldAndItalic }
+    public enum TextAnchor { MiddleCenter, MiddleRight }
 
     [RequireComponent(typeof(MeshRenderer))]
     public class TextMesh : Component
@@ -96,15 +84,11 @@ namespace UnityEngine
         public string text = "";
         public Font font;
         public int fontSize;
-        public float characterSize = 1f;
         public Color color = Color.white;
         public TextAnchor anchor;
-        public TextAlignment alignment;
-        public FontStyle fontStyle;
-        public float lineSpacing = 1f;
     }
 
-    public class AudioClip : Object { public float length; }
+    public class AudioClip : Object { }
 
     public class AudioSource : Behaviour
     {
@@ -112,37 +96,21 @@ namespace UnityEngine
         public float volume = 1f;
         public float pitch = 1f;
         public bool loop;
-        public bool mute;
-        public bool playOnAwake = true;
         public bool isPlaying { get; private set; }
-        public float time;
         public void Play() => isPlaying = true;
         public void Stop() => isPlaying = false;
         public void Pause() => isPlaying = false;
-        public void UnPause() => isPlaying = true;
-        public void PlayOneShot(AudioClip c) { }
-        public void PlayOneShot(AudioClip c, float volume) { }
     }
 
     public class ParticleSystem : Component
     {
         public bool isPlaying { get; private set; }
-        public bool isStopped => !isPlaying;
         public float simulatedTime { get; private set; }
         internal float radius = 1f;
-        public bool playOnAwake;
         public void Play() { isPlaying = true; }
-        public void Play(bool withChildren) => Play();
         public void Stop() { isPlaying = false; }
-        public void Stop(bool withChildren) => Stop();
-        public void Pause() { isPlaying = false; }
-        public void Clear() { }
-        public void Emit(int count) { }
-        public void Simulate(float t) { simulatedTime += t; }
         public void Simulate(float t, bool withChildren, bool restart) { simulatedTime = restart ? t : simulatedTime + t; }
-        public void Simulate(float t, bool withChildren, bool restart, bool fixedTimeStep) => Simulate(t, withChildren, restart);
         public ShapeModule shape => new ShapeModule(this);
-        public MainModule main => new MainModule(this);
 
         /// <summary>Like Unity's modules, a struct that writes through to its system.</summary>
         public struct ShapeModule
@@ -150,12 +118,6 @@ namespace UnityEngine
             private readonly ParticleSystem system;
             internal ShapeModule(ParticleSystem system) { this.system = system; }
             public float radius { get => system.radius; set => system.radius = value; }
-        }
-        public struct MainModule
-        {
-            private readonly ParticleSystem system;
-            internal MainModule(ParticleSystem system) { this.system = system; }
-            public bool loop { get; set; }
         }
     }
 
@@ -165,24 +127,13 @@ namespace UnityEngine
         public bool IsName(string name) => state == name;
     }
 
-    public class RuntimeAnimatorController : Object { }
-
     /// <summary>Keeps its parameters; the current state is the last bool set true.</summary>
     public class Animator : Behaviour
     {
         internal Dictionary<string, object> parameters = new Dictionary<string, object>();
         internal string state = "";
         public float speed = 1f;
-        public RuntimeAnimatorController runtimeAnimatorController;
         public void SetBool(string name, bool value) { parameters[name] = value; if (value) state = name; }
-        public bool GetBool(string name) => parameters.TryGetValue(name, out object v) && (bool)v;
-        public void SetTrigger(string name) { parameters[name] = true; state = name; }
-        public void ResetTrigger(string name) => parameters.Remove(name);
-        public void SetInteger(string name, int value) => parameters[name] = value;
-        public int GetInteger(string name) => parameters.TryGetValue(name, out object v) ? (int)v : 0;
-        public void SetFloat(string name, float value) => parameters[name] = value;
-        public float GetFloat(string name) => parameters.TryGetValue(name, out object v) ? (float)v : 0;
-        public void Play(string name) => state = name;
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layer) => new AnimatorStateInfo { state = state };
     }
 }

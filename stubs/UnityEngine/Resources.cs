@@ -156,11 +156,7 @@ namespace UnityEngine.SceneManagement
     public struct Scene
     {
         public string name { get; internal set; }
-        public int buildIndex { get; internal set; }
-        public bool IsValid() => name != null;
     }
-
-    public enum LoadSceneMode { Single, Additive }
 
     public static class SceneManager
     {
@@ -173,10 +169,7 @@ namespace UnityEngine.SceneManagement
 
         public static Scene GetActiveScene() => active;
         public static void LoadScene(int buildIndex) => pending = buildIndex;
-        public static void LoadScene(int buildIndex, LoadSceneMode mode) => pending = buildIndex;
         public static void LoadScene(string name) => pending = Array.IndexOf(sceneNames, name);
-        public static void LoadScene(string name, LoadSceneMode mode) => LoadScene(name);
-        public static int sceneCountInBuildSettings => sceneNames.Length;
 
         internal static void reset() { active = new Scene(); pending = null; Physics2D.reset(); }
 
@@ -186,8 +179,7 @@ namespace UnityEngine.SceneManagement
             pending = null;
             Engine.unloadScene();
             Physics2D.reset();
-            active = new Scene { name = sceneNames[buildIndex], buildIndex = buildIndex };
-            Time.levelLoadTime = Time.time;
+            active = new Scene { name = sceneNames[buildIndex] };
             Console.WriteLine("[Scene] " + active.name);
             Engine.build(() => builder(buildIndex));
         }

@@ -13,7 +13,6 @@ namespace UnityEngine.Advertisements
     public class ShowOptions
     {
         public Action<ShowResult> resultCallback { get; set; }
-        public string gamerSid { get; set; }
     }
 
     public static class Advertisement
@@ -21,12 +20,9 @@ namespace UnityEngine.Advertisements
         public static bool isInitialized { get; private set; }
         /// <summary>The result every shown video reports; the host's `ad` command sets it.</summary>
         public static ShowResult result = ShowResult.Finished;
-        public static bool isShowing => false;
         public static void Initialize(string gameId) => Initialize(gameId, false);
         public static void Initialize(string gameId, bool testMode) => isInitialized = true;
         public static bool IsReady() => isInitialized;
-        public static bool IsReady(string placementId) => isInitialized;
-        public static void Show() => Show(null, null);
         public static void Show(string placementId) => Show(placementId, null);
         public static void Show(string placementId, ShowOptions options)
         {
@@ -48,10 +44,10 @@ namespace UnityEngine.Advertisements
 
 namespace UnityEngine.Purchasing
 {
-    public enum ProductType { Consumable, NonConsumable, Subscription }
-    public enum PurchaseProcessingResult { Complete, Pending }
-    public enum PurchaseFailureReason { PurchasingUnavailable, ExistingPurchasePending, ProductUnavailable, SignatureInvalid, UserCancelled, PaymentDeclined, DuplicateTransaction, Unknown }
-    public enum InitializationFailureReason { PurchasingUnavailable, NoProductsAvailable, AppNotKnown }
+    public enum ProductType { Consumable }
+    public enum PurchaseProcessingResult { Complete }
+    public enum PurchaseFailureReason { ProductUnavailable, PaymentDeclined }
+    public enum InitializationFailureReason { }
 
     public static class GooglePlay { public const string Name = "GooglePlay"; }
     public static class AppleAppStore { public const string Name = "AppleAppStore"; }
@@ -75,18 +71,12 @@ namespace UnityEngine.Purchasing
     public class ProductMetadata
     {
         public string localizedPriceString { get; internal set; } = "";
-        public string localizedTitle { get; internal set; } = "";
-        public decimal localizedPrice { get; internal set; }
-        public string isoCurrencyCode { get; internal set; } = "";
     }
 
     public class Product
     {
         public ProductDefinition definition { get; internal set; }
         public ProductMetadata metadata { get; internal set; } = new ProductMetadata();
-        public bool availableToPurchase => true;
-        public string transactionID { get; internal set; }
-        public string receipt { get; internal set; }
     }
 
     public class ProductCollection
@@ -114,8 +104,6 @@ namespace UnityEngine.Purchasing
     {
         ProductCollection products { get; }
         void InitiatePurchase(string productId);
-        void InitiatePurchase(Product product);
-        void ConfirmPendingPurchase(Product product);
     }
 
     public interface IStoreExtension { }
@@ -132,7 +120,6 @@ namespace UnityEngine.Purchasing
     {
         internal readonly List<ProductDefinition> products = new List<ProductDefinition>();
         public static ConfigurationBuilder Instance(IPurchasingModule module, params IPurchasingModule[] more) => new ConfigurationBuilder();
-        public ConfigurationBuilder AddProduct(string id, ProductType type) => AddProduct(id, type, null);
         public ConfigurationBuilder AddProduct(string id, ProductType type, IDs storeIDs)
         {
             products.Add(new ProductDefinition(id, storeIDs?.FirstOrDefault(p => p.Key == GooglePlay.Name).Value ?? id, type));
@@ -170,7 +157,6 @@ namespace UnityEngine.Purchasing
                 if (approved) listener.ProcessPurchase(new PurchaseEventArgs(product) { });
                 else listener.OnPurchaseFailed(product, PurchaseFailureReason.PaymentDeclined);
             }
-            public void ConfirmPendingPurchase(Product product) { }
             public T GetExtension<T>() where T : IStoreExtension => default;
         }
     }

@@ -12,8 +12,6 @@ namespace UnityEngine.Events
     {
         private List<UnityAction> listeners = new List<UnityAction>();
         public void AddListener(UnityAction call) => listeners.Add(call);
-        public void RemoveListener(UnityAction call) => listeners.Remove(call);
-        public void RemoveAllListeners() => listeners.Clear();
         public void Invoke() { foreach (UnityAction a in listeners.ToArray()) a(); }
         object ICopyable.copy() => Activator.CreateInstance(GetType());
     }
@@ -22,8 +20,6 @@ namespace UnityEngine.Events
     {
         private List<UnityAction<T0>> listeners = new List<UnityAction<T0>>();
         public void AddListener(UnityAction<T0> call) => listeners.Add(call);
-        public void RemoveListener(UnityAction<T0> call) => listeners.Remove(call);
-        public void RemoveAllListeners() => listeners.Clear();
         public void Invoke(T0 arg) { foreach (UnityAction<T0> a in listeners.ToArray()) a(arg); }
         object ICopyable.copy() => Activator.CreateInstance(GetType());
     }
@@ -37,24 +33,16 @@ namespace UnityEngine.UI
 
     public class Canvas : Behaviour
     {
-        public int sortingOrder;
-        public bool overrideSorting;
-        public string sortingLayerName = "Default";
     }
 
     public class Graphic : UIBehaviour
     {
         public Color color = Color.white;
-        public bool raycastTarget = true;
-        public Material material;
-        public RectTransform rectTransform => transform as RectTransform;
     }
 
     public class Image : Graphic
     {
         public Sprite sprite;
-        public bool preserveAspect;
-        public float fillAmount = 1f;
         /// <summary>Sizes the rect to the sprite's pixels.</summary>
         public void SetNativeSize() { if (sprite != null && transform is RectTransform rt) rt.sizeDelta = new Vector2(sprite.rect.width, sprite.rect.height); }
     }
@@ -62,20 +50,13 @@ namespace UnityEngine.UI
     public class Text : Graphic
     {
         public string text = "";
-        public Font font;
         public int fontSize = 14;
-        public FontStyle fontStyle;
-        public TextAnchor alignment;
         public bool resizeTextForBestFit;
-        public int resizeTextMinSize = 10;
-        public int resizeTextMaxSize = 40;
     }
 
     public class Selectable : UIBehaviour
     {
         public bool interactable = true;
-        public Graphic targetGraphic;
-        public Image image { get => targetGraphic as Image ?? GetComponent<Image>(); set => targetGraphic = value; }
     }
 
     public class Button : Selectable
@@ -105,30 +86,17 @@ namespace UnityEngine.UI
             }
         }
         public void SetValueWithoutNotify(float v) => current = Mathf.Clamp(v, minValue, maxValue);
-        public float normalizedValue { get => maxValue == minValue ? 0 : (value - minValue) / (maxValue - minValue); set => this.value = minValue + value * (maxValue - minValue); }
     }
 
     public class Scrollbar : Selectable
     {
-        public class ScrollEvent : UnityEvent<float> { }
-        public ScrollEvent onValueChanged = new ScrollEvent();
-        private float current;
-        public float size = 0.2f;
-        public float value { get => current; set { float v = Mathf.Clamp01(value); if (v == current) return; current = v; onValueChanged.Invoke(v); } }
     }
 
     public class InputField : Selectable
     {
-        public class SubmitEvent : UnityEvent<string> { }
         public class OnChangeEvent : UnityEvent<string> { }
-        public SubmitEvent onEndEdit = new SubmitEvent();
         public OnChangeEvent onValueChanged = new OnChangeEvent();
         private string current = "";
         public string text { get => current; set { string v = value ?? ""; if (v == current) return; current = v; onValueChanged.Invoke(v); } }
     }
-
-    public class ScrollRect : UIBehaviour { public RectTransform content; public float verticalNormalizedPosition; public float horizontalNormalizedPosition; }
-    public class GridLayoutGroup : UIBehaviour { }
-    public class LayoutElement : UIBehaviour { }
-    public class CanvasScaler : UIBehaviour { }
 }
