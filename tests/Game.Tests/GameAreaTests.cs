@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using UnityEngine;
+using UnityEngine.Advertisements;
 using Xunit;
 
 /// <summary>Plays levels of the GameArea scene as a player would: waits, holds to fly, taps the overlay's buttons.</summary>
@@ -35,9 +36,11 @@ public class GameAreaTests
     private static string text(string name) => TestGame.component<TextMesh>(name).text;
 
     /// <summary>Level 1 of world 1: the coin line over the first box, the single coin before the end, about 14 s.</summary>
-    private static void finishFirstLevel()
+    private static void finishFirstLevel(int idle = 0, bool ads = false)
     {
         play(1, 1);
+        if (ads) AdsUtil.init();
+        Driver.wait(idle);
         flyTo(24, 0);
         runTo(45);
         flyTo(49, 0);
@@ -149,5 +152,79 @@ public class GameAreaTests
         Driver.tap("play");
         Assert.Equal((1, 2), (BesidesScene.worldNumber, BesidesScene.levelNumber));
         Assert.Equal("Level 2", text("levelNumber"));
+    }
+
+    [Fact]
+    public void aLifeChallengeGradesTheLifeLeftByItsThresholds()
+    {
+        play(1, 4);
+        flyTo(17, 0.5f);
+        Driver.wait(150);
+        Assert.Equal(0.76f, GameController.getInstance.getPlayerLive().getPlayerLive(), 2);
+        flyTo(31, 0);
+        runTo(62);
+        Driver.wait(95);
+        Assert.True(shown("star2Anim") && !shown("star3Anim"));
+        Assert.Equal(2, PlayerPrefsManager.getLevelStats().worlds[0].levels[3].stars);
+        Assert.Equal(5, PlayerPrefsManager.checkWhichLevelIsUnlocked(1));
+    }
+
+    [Fact]
+    public void aRunWithNoStarOffersTheVideoThatUnlocksTheNextLevel()
+    {
+        foreach (ShowResult result in new[] { ShowResult.Finished, ShowResult.Skipped })
+        {
+            finishFirstLevel(1500);
+            Driver.wait(60);
+            Assert.True(shown("play/video"));
+            Assert.Equal(0, PlayerPrefsManager.getLevelStats().worlds[0].levels[0].stars);
+            Advertisement.result = result;
+            Driver.tap("play");
+            int next = result == ShowResult.Finished ? 2 : 1;
+            Assert.Equal((next, next), (PlayerPrefsManager.checkWhichLevelIsUnlocked(1), BesidesScene.levelNumber));
+            Assert.True(next == 1 ? shown("pauseComponent") : text("levelNumber") == "Level 2");
+        }
+    }
+
+    [Fact]
+    public void extraMoneyDoublesTheCoinsOnlyAfterAFinishedVideo()
+    {
+        finishFirstLevel(0, true);
+        Driver.wait(90);
+        Advertisement.result = ShowResult.Skipped;
+        Driver.tap("extraMoney");
+        Assert.Equal((1200, "1200"), (PlayerPrefsManager.getNumberOfCoins(), text("coinText")));
+        Advertisement.result = ShowResult.Finished;
+        Driver.tap("extraMoney");
+        Assert.Equal((2400, "2400"), (PlayerPrefsManager.getNumberOfCoins(), text("coinText")));
+        Assert.False(shown("extraMoney"));
+    }
+
+    [Fact]
+    public void thePortalCarriesTheRobotToItsExit()
+    {
+        play(1, 8);
+        flyTo(18, 2.4f);
+        runTo(32);
+        Rigidbody2D body = player.GetComponent<Rigidbody2D>();
+        Assert.Equal(1.5f, player.position.y);
+        for (int i = 0; i < 60 && body.bodyType == RigidbodyType2D.Kinematic; i++) Driver.wait(1);
+        Assert.InRange(player.position.x, 39, 39.3f);
+        Assert.InRange(player.position.y, 1.5f, 1.8f);
+    }
+
+    [Fact]
+    public void theGateOpensOnlyOnceItsKeyIsTaken()
+    {
+        foreach (bool key in new[] { false, true })
+        {
+            play(3, 10);
+            runTo(key ? 12 : 17);
+            flyTo(21, 0);
+            Driver.wait(60);
+            Assert.Equal(key, !shown("key"));
+            Assert.Equal(key ? 270 : 0, Driver.find("moving_down").transform.eulerAngles.z, 0);
+            Assert.Equal(key, player.position.x > 23);
+        }
     }
 }

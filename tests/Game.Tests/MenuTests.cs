@@ -96,4 +96,23 @@ public class MenuTests
         tap("Play");
         Assert.Equal(-12.8, x("movingMenu"), 2);
     }
+
+    private static void worldsAt(params double[] xs)
+    {
+        string[] worlds = { "firstWorld", "secondWorld", "thirdWorld" };
+        for (int i = 0; i < 3; i++) Assert.Equal(xs[i], x(worlds[i]), 0.05);
+    }
+
+    [Fact]
+    public void theWorldArrowsStopAtTheFirstAndTheLastWorld()
+    {
+        TestGame.start(0);
+        tap("Play");
+        tap("worldLeft", 60);
+        worldsAt(0, 3.45, 3.45);
+        for (int i = 0; i < 3; i++) tap("worldRight", 60);
+        worldsAt(-3.45, -3.45, 0);
+        tap("worldLeft", 60);
+        worldsAt(-3.45, 0, 3.45);
+    }
 }

@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using UnityEngine.Purchasing;
 using UnityEngine.UI;
@@ -66,5 +67,19 @@ public class ShopTests
         buyCoinPack(true);
         Assert.Equal(100000, PlayerPrefsManager.getNumberOfCoins());
         Assert.Equal("100000", text("coins"));
+    }
+
+    [Fact]
+    public void buyingAnOutfitSelectsAllItsPartsAndDressesThePlayer()
+    {
+        open(25000);
+        Driver.click("SANTA/CoinButton");
+        Driver.click("Accept");
+        Assert.Equal(5000, PlayerPrefsManager.getNumberOfCoins());
+        foreach (string part in new[] { "FULL", "BODY", "ARM", "LEG", "HAT" })
+            Assert.Equal(("SELECTED", "EMPTY"), (state(part + "_SANTA"), state(part + "_STANDARD")));
+        Assert.Equal("SELECTED", state("EYES_STANDARD"));
+        Assert.Equal(new[] { "body_santa", "arm_santa", "leg_santa", "hat_santa" },
+            new[] { "body", "arm2", "leg2", "hat" }.Select(p => TestGame.component<SpriteRenderer>("player/" + p).sprite.name));
     }
 }
