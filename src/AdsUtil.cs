@@ -38,9 +38,8 @@ public static class AdsUtil {
         options.resultCallback = nextLevelVideoResult;
 
         Advertisement.Show("nextLevelRewarderVideo", options);
-        // Kept in a static multicast field, so every request made before a finished video runs
-        // when that video finishes.
-        postNextVideoAction1 += postNextVideoAction;
+        // Kept in a static field until a video finishes; a later request replaces a skipped one.
+        postNextVideoAction1 = postNextVideoAction;
         } else {
             postNextVideoAction.Invoke();
         }

@@ -172,18 +172,18 @@ public class GameAreaTests
     [Fact]
     public void aRunWithNoStarOffersTheVideoThatUnlocksTheNextLevel()
     {
-        foreach (ShowResult result in new[] { ShowResult.Finished, ShowResult.Skipped })
-        {
-            finishFirstLevel(1500);
-            Driver.wait(60);
-            Assert.True(shown("play/video"));
-            Assert.Equal(0, PlayerPrefsManager.getLevelStats().worlds[0].levels[0].stars);
-            Advertisement.result = result;
-            Driver.tap("play");
-            int next = result == ShowResult.Finished ? 2 : 1;
-            Assert.Equal((next, next), (PlayerPrefsManager.checkWhichLevelIsUnlocked(1), BesidesScene.levelNumber));
-            Assert.True(next == 1 ? shown("pauseComponent") : text("levelNumber") == "Level 2");
-        }
+        finishFirstLevel(1500);
+        Driver.wait(60);
+        Assert.True(shown("play/video"));
+        Assert.Equal(0, PlayerPrefsManager.getLevelStats().worlds[0].levels[0].stars);
+        Advertisement.result = ShowResult.Skipped;
+        Driver.tap("play");
+        Assert.Equal(1, PlayerPrefsManager.checkWhichLevelIsUnlocked(1));
+        Assert.True(shown("pauseComponent"));
+        Advertisement.result = ShowResult.Finished;
+        Driver.tap("play");
+        Assert.Equal((2, 2), (PlayerPrefsManager.checkWhichLevelIsUnlocked(1), BesidesScene.levelNumber));
+        Assert.Equal("Level 2", text("levelNumber"));
     }
 
     [Fact]
