@@ -1,6 +1,7 @@
 // Builds the GameArea scene's objects, as the scene file would in Unity.
 using System.Collections.Generic;
 using UnityEngine;
+using static SceneParts;
 
 public static class GameAreaScene
 {
@@ -122,27 +123,10 @@ public static class GameAreaScene
         parallaxBackgroundFactor = new List<float> { 0.5f, 0, 0 },
     };
 
-    private static GameObject make(string name, Transform parent, float x, float y, float z = 0, float scale = 1)
-    {
-        GameObject go = new GameObject(name);
-        go.transform.SetParent(parent, false);
-        go.transform.localPosition = new Vector3(x, y, z);
-        go.transform.localScale = new Vector3(scale, scale, 1);
-        return go;
-    }
-
     private static GameObject effect(string name, GameObject player)
     {
         GameObject go = make(name, player.transform, 0, 0);
         go.SetActive(false);
-        return go;
-    }
-
-    private static GameObject button(string name, Transform parent, float x, float y, float w, float h)
-    {
-        GameObject go = make(name, parent, x, y);
-        go.tag = "button";
-        go.AddComponent<BoxCollider2D>().size = new Vector2(w, h);
         return go;
     }
 
@@ -155,7 +139,4 @@ public static class GameAreaScene
     }
 
     private static TextMesh text(string name, Transform parent, float x, float y) => make(name, parent, x, y).AddComponent<TextMesh>();
-
-    private static Sprite sprite(string name, float w, float h) =>
-        Sprite.Create(new Texture2D((int)(w * 100), (int)(h * 100)) { name = name }, new Rect(0, 0, w * 100, h * 100), new Vector2(0.5f, 0.5f));
 }

@@ -1,6 +1,7 @@
 // Builds the Menu scene's objects, as the scene file would in Unity.
 using System.Collections.Generic;
 using UnityEngine;
+using static SceneParts;
 
 public static class MenuScene
 {
@@ -76,23 +77,4 @@ public static class MenuScene
         rate.rateButton = rateButton.AddComponent<TextMesh>();
         rate.rateGo.SetActive(false);
     }
-
-    private static GameObject make(string name, Transform parent, float x, float y, float z = 0)
-    {
-        GameObject go = new GameObject(name);
-        go.transform.SetParent(parent, false);
-        go.transform.localPosition = new Vector3(x, y, z);
-        return go;
-    }
-
-    private static GameObject button(string name, Transform parent, float x, float y, float w = 1.6f, float h = 0.8f)
-    {
-        GameObject go = make(name, parent, x, y);
-        go.tag = "button";
-        go.AddComponent<BoxCollider2D>().size = new Vector2(w, h);
-        return go;
-    }
-
-    private static Sprite sprite(string name, float w = 1, float h = 1) =>
-        Sprite.Create(new Texture2D((int)(w * 100), (int)(h * 100)) { name = name }, new Rect(0, 0, w * 100, h * 100), new Vector2(0.5f, 0.5f));
 }

@@ -46,9 +46,9 @@ public static class ShopScene
         manager.verticalSlider = slider("verticalSlider", manager.onVerticalMove);
         manager.horizontalSlider = slider("horizontalSlider", manager.onHorizontalMove);
         manager.backButton = back;
-        manager.selectedTick = tick("selectedTick");
-        manager.emptyTick = tick("emptyTick");
-        manager.crossedTick = tick("crossedTick");
+        manager.selectedTick = SceneParts.sprite("selectedTick", 0.4f, 0.4f);
+        manager.emptyTick = SceneParts.sprite("emptyTick", 0.4f, 0.4f);
+        manager.crossedTick = SceneParts.sprite("crossedTick", 0.4f, 0.4f);
         manager.popUp = popUp.transform;
         manager.coinDisplayer = coins;
         manager.audioSourcesGo = audio;
@@ -67,6 +67,4 @@ public static class ShopScene
         s.onValueChanged.AddListener(_ => moved());
         return s;
     }
-
-    private static Sprite tick(string name) => Sprite.Create(new Texture2D(40, 40) { name = name }, new Rect(0, 0, 40, 40), new Vector2(0.5f, 0.5f));
 }
