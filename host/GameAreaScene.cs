@@ -7,9 +7,7 @@ public static class GameAreaScene
 {
     public static void build()
     {
-        GameObject camera = make("Main Camera", null, 0, 0, -10);
-        camera.tag = "MainCamera";
-        camera.AddComponent<Camera>().orthographicSize = 3.6f;
+        GameObject camera = SceneParts.camera(3.6f);
         camera.AddComponent<BlackStripesController>().blackPixel = sprite("blackPixel", 0.01f, 0.01f);
         SoundManager sound = make("SoundManager", null, 0, 0).AddComponent<SoundManager>();
         sound.playerAudioSource = make("playerAudio", sound.transform, 0, 0).AddComponent<AudioSource>();

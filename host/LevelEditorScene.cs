@@ -6,9 +6,7 @@ public static class LevelEditorScene
 {
     public static void build()
     {
-        GameObject camera = new GameObject("Main Camera") { tag = "MainCamera" };
-        camera.AddComponent<Camera>().orthographicSize = 5;
-        camera.transform.position = new Vector3(0, 0, -10);
+        GameObject camera = SceneParts.camera(5);
         // Stripes, tabs, arrows and the bin hang under the camera at z 5, nearer than the placed items.
         GameObject[] stripes = new GameObject[3];
         string[] tags = { "obstacle", "pup", "coin" };

@@ -7,9 +7,7 @@ public static class MenuScene
 {
     public static void build()
     {
-        GameObject camera = make("Main Camera", null, 0, 0, -10);
-        camera.tag = "MainCamera";
-        camera.AddComponent<Camera>().orthographicSize = 3.6f;
+        SceneParts.camera(3.6f);
         make("SoundManager", null, 0, 0).AddComponent<SoundManager>();
 
         // Three screens side by side, 12.8 apart, as MenuMover moves them.

@@ -6,7 +6,7 @@ public static class OptionsScene
 {
     public static void build()
     {
-        new GameObject("Main Camera") { tag = "MainCamera" }.AddComponent<Camera>().orthographicSize = 5;
+        SceneParts.camera(5);
         new GameObject("SoundManager").AddComponent<SoundManager>();
         GameObject options = new GameObject("Options");
         OptionsObjects o = options.AddComponent<OptionsObjects>();

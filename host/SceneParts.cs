@@ -12,6 +12,15 @@ public static class SceneParts
         return go;
     }
 
+    /// <summary>The main camera, orthographic, looking at the scene from z -10.</summary>
+    public static GameObject camera(float size)
+    {
+        GameObject go = make("Main Camera", null, 0, 0, -10);
+        go.tag = "MainCamera";
+        go.AddComponent<Camera>().orthographicSize = size;
+        return go;
+    }
+
     /// <summary>Tagged "button", with a collider that taps hit.</summary>
     public static GameObject button(string name, Transform parent, float x, float y, float w = 1.6f, float h = 0.8f)
     {

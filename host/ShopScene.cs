@@ -6,8 +6,7 @@ public static class ShopScene
 {
     public static void build()
     {
-        GameObject camera = new GameObject("Main Camera") { tag = "MainCamera" };
-        camera.AddComponent<Camera>().orthographicSize = 5;
+        SceneParts.camera(5);
 
         GameObject sound = new GameObject("SoundManager");
         sound.AddComponent<SoundManager>().playerAudioSource = sound.AddComponent<AudioSource>();
