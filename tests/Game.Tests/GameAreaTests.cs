@@ -101,10 +101,7 @@ public class GameAreaTests
     [Fact]
     public void atNoLifeTheRobotBreaksAndEveryFourthFailureShowsAVideo()
     {
-        TextWriter stdout = Console.Out;
-        StringWriter log = new StringWriter();
-        Console.SetOut(log);
-        try
+        string log = TestGame.printed(() =>
         {
             play(1, 20);
             BesidesScene.failNumber = 3;
@@ -114,13 +111,12 @@ public class GameAreaTests
             Driver.wait(100);
             Driver.hold(60);
             for (int i = 0; i < 600 && player.gameObject.activeSelf; i++) Driver.wait(1);
-        }
-        finally { Console.SetOut(stdout); }
+        });
         Assert.False(player.gameObject.activeSelf);
         Assert.Null(Driver.find("head").transform.parent);
         Assert.True(shown("pauseComponent") && shown("restart") && shown("menu"));
         Assert.False(TestGame.component<Collider2D>("play").enabled);
-        Assert.Contains("[Ad] video", log.ToString());
+        Assert.Contains("[Ad] video", log);
         Driver.tap("restart");
         Assert.Equal("Level 20", text("levelNumber"));
     }

@@ -1,5 +1,3 @@
-using System;
-using System.IO;
 using Xunit;
 
 /// <summary>Every level the menu offers starts in the GameArea scene from its XML and its prefabs, without an error.</summary>
@@ -8,24 +6,19 @@ public class LevelResourcesTests
     [Fact]
     public void everyLevelOfEveryWorldStarts()
     {
-        TextWriter console = Console.Out;
-        try
-        {
-            for (int world = 1; world <= 3; world++)
-                for (int level = 1; level <= 40; level++)
+        for (int world = 1; world <= 3; world++)
+            for (int level = 1; level <= 40; level++)
+            {
+                string printed = TestGame.printed(() =>
                 {
-                    StringWriter output = new StringWriter();
-                    Console.SetOut(output);
                     TestGame.freshPrefs();
                     BesidesScene.worldNumber = world;
                     BesidesScene.levelNumber = level;
                     Driver.start(1);
                     Driver.wait(30);
-                    string printed = output.ToString();
-                    Assert.False(printed.Contains("[Exception]") || printed.Contains("[Error]"), world + "/" + level + ": " + printed);
-                    Assert.Equal("Level " + level, TestGame.component<UnityEngine.TextMesh>("levelNumber").text);
-                }
-        }
-        finally { Console.SetOut(console); }
+                });
+                Assert.False(printed.Contains("[Exception]") || printed.Contains("[Error]"), world + "/" + level + ": " + printed);
+                Assert.Equal("Level " + level, TestGame.component<UnityEngine.TextMesh>("levelNumber").text);
+            }
     }
 }

@@ -85,12 +85,8 @@ public class MenuTests
         Assert.Null(Driver.find("rateWindow"));
         Driver.start(0);
         Assert.NotNull(Driver.find("rateWindow"));
-        TextWriter console = Console.Out;
-        StringWriter output = new StringWriter();
-        Console.SetOut(output);
-        try { tap(closer, 1); }
-        finally { Console.SetOut(console); }
-        Assert.Equal(closer == "rate", output.ToString().Contains("[OpenURL] market://"));
+        string output = TestGame.printed(() => tap(closer, 1));
+        Assert.Equal(closer == "rate", output.Contains("[OpenURL] market://"));
         Assert.Null(Driver.find("rateWindow"));
         Assert.Equal(0, x("movingMenu"), 2);
         tap("Play");

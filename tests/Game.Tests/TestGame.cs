@@ -26,4 +26,15 @@ public static class TestGame
     }
 
     public static T component<T>(string path) => Driver.find(path).GetComponent<T>();
+
+    /// <summary>What the game printed while it did this.</summary>
+    public static string printed(Action act)
+    {
+        TextWriter console = Console.Out;
+        StringWriter output = new StringWriter();
+        Console.SetOut(output);
+        try { act(); }
+        finally { Console.SetOut(console); }
+        return output.ToString();
+    }
 }
