@@ -139,7 +139,7 @@ namespace UnityEngine
             foreach (Rigidbody2D body in bodies)
             {
                 if (body.bodyType == RigidbodyType2D.Static) continue;
-                bool held = body.GetComponents<Joint2D>().Any(j => j.enabled);
+                bool held = isHeld(body);
                 if (body.bodyType == RigidbodyType2D.Dynamic)
                 {
                     if (held) body.velocity = Vector2.zero;
@@ -165,8 +165,8 @@ namespace UnityEngine
                     Vector2 relative = (ba != null ? ba.velocity : Vector2.zero) - (bb != null ? bb.velocity : Vector2.zero);
                     if (!trigger)
                     {
-                        bool aMoves = ba != null && ba.bodyType == RigidbodyType2D.Dynamic && !ba.GetComponents<Joint2D>().Any(x => x.enabled);
-                        bool bMoves = bb != null && bb.bodyType == RigidbodyType2D.Dynamic && !bb.GetComponents<Joint2D>().Any(x => x.enabled);
+                        bool aMoves = ba != null && ba.bodyType == RigidbodyType2D.Dynamic && !isHeld(ba);
+                        bool bMoves = bb != null && bb.bodyType == RigidbodyType2D.Dynamic && !isHeld(bb);
                         if (aMoves) pushOut(ba, bMoves ? push * 0.5f : push);
                         if (bMoves) pushOut(bb, aMoves ? -push * 0.5f : -push);
                     }
@@ -188,6 +188,9 @@ namespace UnityEngine
             touching.UnionWith(now);
             foreach (Action m in messages) m();
         }
+
+        /// <summary>An enabled joint holds its body where it is.</summary>
+        private static bool isHeld(Rigidbody2D body) => body.GetComponents<Joint2D>().Any(j => j.enabled);
 
         private static void pushOut(Rigidbody2D body, Vector2 push)
         {
