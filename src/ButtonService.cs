@@ -171,16 +171,31 @@ public class ButtonService
             onMoneyButton(noAdsShopButton);
         });
 
+        ShopButton restoreShopButton = new ShopButton
+        {
+            Name = "RestorePurchase",
+            BodyPart = BodyPart.ADS,
+            GameObjectId = restoreButton.GetInstanceID(),
+            Button = restoreButton,
+            MoneyButton = restoreButton.transform.Find("Button").gameObject,
+        };
+
+        restoreButton.name = "RestorePurchase";
+        restoreButton.transform.SetParent(noAdsArea.transform);
+        restoreButton.transform.Find("Button").GetComponent<Button>().onClick.AddListener(() =>
+        {
+            onMoneyButton(restoreShopButton);
+        });
+
         shopMetadataService.updateShopButton(noAdsShopButton);
 
         bodyPartButtons.Add(noAdsShopButton);
+        bodyPartButtons.Add(restoreShopButton);
         bodyPartToShopButton.Add(BodyPart.ADS, bodyPartButtons);
 
         // A nonzero ads flag means removal was already bought, so the buy button stays hidden.
         if (PlayerPrefsManager.getGameAds() != 0){
             bodyPartToShopButton[BodyPart.ADS][0].MoneyButton.SetActive(false);
-            // Only one button is added to ADS above, so this branch needs a second button added
-            // elsewhere.
             if (bodyPartToShopButton[BodyPart.ADS].Count > 1)
             {
                 bodyPartToShopButton[BodyPart.ADS][1].MoneyButton.SetActive(false);
@@ -950,11 +965,10 @@ public class ButtonService
         SoundManager.instance.playOnce(SoundManager.AudioSourceType.BUTTON);
         setActiveButtons(false);
 
-        // This name never comes from the buttons built here, so this branch runs only for a button
-        // made with that name.
         if (button.Name.Equals("RestorePurchase"))
         {
             iapController.RestorePurchases();
+            setActiveButtons(true);
         }
         else
         {

@@ -1,6 +1,7 @@
 using System.Linq;
 using UnityEngine;
 using UnityEngine.Purchasing;
+using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
@@ -67,6 +68,20 @@ public class ShopTests
         buyCoinPack(true);
         Assert.Equal(100000, PlayerPrefsManager.getNumberOfCoins());
         Assert.Equal("100000", text("coins"));
+    }
+
+    [Fact]
+    public void restoringPurchasesLogsTheOutcomeAndLeavesTheShopUsable()
+    {
+        open(0);
+        Driver.click("SlideArea/ads");
+        Assert.Contains("RestorePurchases FAIL. Not supported on this platform.", TestGame.printed(() => Driver.click("RestorePurchase/Button")));
+        Driver.click("SlideArea/hat");
+        Driver.click("hat_santa/CoinButton");
+        Assert.NotNull(Driver.find("popUp"));
+        Driver.click("Reject");
+        Driver.click("back");
+        Assert.Equal("Menu", SceneManager.GetActiveScene().name);
     }
 
     [Fact]
