@@ -4,7 +4,7 @@ using UnityEngine;
 /**
  * Level editor touch manager.
  * Placed items are roots (their editor colliders), so a touch that begins on a root drags it;
- * dropping it on the bin removes it. Other taps are matched by name.
+ * dropping it on the bin removes it. Other taps, on the stripes, tabs and arrows, are matched by name.
  * */
 public class LevelEditorTouchManager
 {
@@ -48,7 +48,7 @@ public class LevelEditorTouchManager
                 case TouchPhase.Ended:
                     if (dragged == null)
                     {
-                        if (hit)
+                        if (hit && hit.transform.parent != null)
                         {
                             resolveOnClick(hit.transform);
                         }

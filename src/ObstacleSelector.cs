@@ -361,12 +361,17 @@ public class ObstacleSelector {
                     editorObject.addValue(property,
                         editorObject.gameObject.transform.rotation.eulerAngles.z.ToString());
                     break;
-                // Takes children[0] to be the key, the only child that gate items get.
+                // Takes children[0] to be the key, the only child that gate items get. Like the
+                // portal ends, it is a root, hung under the item only while its offset is read.
                 case "keyPosX":
+                    editorObject.children[0].parent = editorObject.gameObject.transform;
                     editorObject.addValue(property, editorObject.children[0].localPosition.x.ToString());
+                    editorObject.children[0].parent = null;
                     break;
                 case "keyPosY":
+                    editorObject.children[0].parent = editorObject.gameObject.transform;
                     editorObject.addValue(property, editorObject.children[0].localPosition.y.ToString());
+                    editorObject.children[0].parent = null;
                     break;
                 case "width":
                     editorObject.addValue(property,

@@ -26,5 +26,18 @@ public class LevelEditorTests
         (x, y) = dragged("box", -1, 4.5f);
         Assert.Equal(-1, x, 3);
         Assert.Equal(2.8f, y, 3);
+        // A touch lifted on the placed box, begun off every item, places no copy.
+        Driver.drag("up", -1, 2.8f);
+        Assert.Single(UnityEngine.Object.FindObjectsOfType<UnityEngine.Transform>(), t => t.name == "box" && t.parent == null);
+    }
+
+    [Fact]
+    public void aMovedGateLogsItsKeyAsAnOffsetFromTheGate()
+    {
+        TestGame.start(4);
+        Driver.tap("obstacleStripe/gate");
+        Driver.drag("key/key", -5, 2);
+        string log = TestGame.printed(() => Driver.drag("gate/gate", 2, 0));
+        Assert.Contains("[Log] gate [posX, 2] [posY, 0] [keyPosX, -7] [keyPosY, 2]", log);
     }
 }
