@@ -73,7 +73,7 @@ public static class Driver
         return Camera.main.WorldToScreenPoint(world);
     }
 
-    private static Touch touch(Vector2 at, TouchPhase phase) => new Touch { position = at, phase = phase, tapCount = 1 };
+    private static Touch touch(Vector2 at, TouchPhase phase) => new Touch { position = at, phase = phase };
 
     public static void tap(string name)
     {
@@ -99,7 +99,7 @@ public static class Driver
         Vector2 from = screenPoint(require(name));
         Vector2 to = Camera.main.WorldToScreenPoint(new Vector3(x, y, 0));
         Input.queueFrame(touch(from, TouchPhase.Began));
-        for (int i = 1; i <= 10; i++) Input.queueFrame(new Touch { position = Vector2.Lerp(from, to, i / 10f), deltaPosition = (to - from) / 10f, phase = TouchPhase.Moved });
+        for (int i = 1; i <= 10; i++) Input.queueFrame(new Touch { position = Vector2.Lerp(from, to, i / 10f), phase = TouchPhase.Moved });
         Input.queueFrame(touch(to, TouchPhase.Ended));
         settle();
     }

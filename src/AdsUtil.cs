@@ -102,7 +102,7 @@ public static class AdsUtil {
     public static void nextLevelVideoResult(ShowResult result) {
         switch (result) {
             case ShowResult.Finished:
-                // Only a finished video runs the stored actions, and then clears them.
+                // Only a finished video runs the stored action, and then clears it.
                 postNextVideoAction1.Invoke();
                 postNextVideoAction1 = null;
                 break;

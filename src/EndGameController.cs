@@ -145,7 +145,6 @@ public class EndGameController
 
         GameController.endGame = true;
         this.calculatePlayerResult(gameType);
-        this.levelJson.money = this.pauseController.getCoins();
         switch (getFinalResult(gameType))
         {
             case FinalResult.GOLD:

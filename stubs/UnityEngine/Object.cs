@@ -45,7 +45,6 @@ namespace UnityEngine
         internal bool inScene;
         internal bool dontDestroy;
         public string tag = "Untagged";
-        public int layer;
 
         public GameObject(string name) : this(name, new Type[0]) { }
         public GameObject(string name, params Type[] types) : this(name, !Engine.loadingAsset, types) { }
@@ -156,6 +155,5 @@ namespace UnityEngine
 
     public class YieldInstruction { }
     public class WaitForSeconds : YieldInstruction { internal float seconds; public WaitForSeconds(float seconds) { this.seconds = seconds; } }
-    public class WaitForSecondsRealtime : YieldInstruction { internal float seconds; public WaitForSecondsRealtime(float seconds) { this.seconds = seconds; } }
     public class WaitForEndOfFrame : YieldInstruction { }
 }

@@ -8,7 +8,6 @@ namespace UnityEngine
 {
     public enum RigidbodyType2D { Dynamic = 0, Kinematic = 1, Static = 2 }
     public enum RigidbodyInterpolation2D { Interpolate = 1 }
-    public enum ForceMode2D { Force = 0, Impulse = 1 }
 
     public class Rigidbody2D : Component
     {
@@ -16,16 +15,11 @@ namespace UnityEngine
         public Vector2 velocity;
         public float angularVelocity;
         public float gravityScale = 1f;
-        public float mass = 1f;
-        public float drag;
         public bool freezeRotation;
-        public bool simulated = true;
         public RigidbodyInterpolation2D interpolation;
         public bool isKinematic { get => bodyType == RigidbodyType2D.Kinematic; set => bodyType = value ? RigidbodyType2D.Kinematic : RigidbodyType2D.Dynamic; }
-        public void AddForce(Vector2 force) => AddForce(force, ForceMode2D.Force);
-        public void AddForce(Vector2 force, ForceMode2D mode) { if (bodyType == RigidbodyType2D.Dynamic) velocity += mode == ForceMode2D.Impulse ? force / mass : force / mass * Time.fixedDeltaTime; }
-        public void AddTorque(float torque) => AddTorque(torque, ForceMode2D.Force);
-        public void AddTorque(float torque, ForceMode2D mode) { if (bodyType == RigidbodyType2D.Dynamic) angularVelocity += mode == ForceMode2D.Impulse ? torque / mass : torque / mass * Time.fixedDeltaTime * Mathf.Rad2Deg; }
+        public void AddForce(Vector2 force) { if (bodyType == RigidbodyType2D.Dynamic) velocity += force * Engine.frameTime; }
+        public void AddTorque(float torque) { if (bodyType == RigidbodyType2D.Dynamic) angularVelocity += torque * Engine.frameTime * Mathf.Rad2Deg; }
     }
 
     public class Collider2D : Behaviour
@@ -135,7 +129,7 @@ namespace UnityEngine
 
         internal static void step(float dt)
         {
-            List<Rigidbody2D> bodies = Engine.sceneObjects().Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<Rigidbody2D>()).Where(b => b.simulated).ToList();
+            List<Rigidbody2D> bodies = Engine.sceneObjects().Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<Rigidbody2D>()).ToList();
             foreach (Rigidbody2D body in bodies)
             {
                 if (body.bodyType == RigidbodyType2D.Static) continue;
@@ -144,7 +138,6 @@ namespace UnityEngine
                 {
                     if (held) body.velocity = Vector2.zero;
                     else body.velocity += gravity * body.gravityScale * dt;
-                    if (body.drag > 0) body.velocity *= Math.Max(0, 1 - body.drag * dt);
                 }
                 if (!held) body.transform.position += (Vector3)(body.velocity * dt);
                 if (!body.freezeRotation && body.angularVelocity != 0) body.transform.Rotate(0, 0, body.angularVelocity * dt);

@@ -11,7 +11,6 @@ namespace UnityEngine
         public static float realtimeSinceStartup { get; private set; }
         public static float deltaTime => Engine.frameTime * timeScale;
         public static float unscaledDeltaTime => Engine.frameTime;
-        public static float fixedDeltaTime { get; set; } = Engine.frameTime;
         internal static void advance() { time += deltaTime; realtimeSinceStartup += Engine.frameTime; }
         internal static void reset() { timeScale = 1f; time = realtimeSinceStartup = 0; }
     }
@@ -21,9 +20,7 @@ namespace UnityEngine
     public struct Touch
     {
         public Vector2 position { get; set; }
-        public Vector2 deltaPosition { get; set; }
         public TouchPhase phase { get; set; }
-        public int tapCount { get; set; }
     }
 
     public enum KeyCode { Escape = 27 }

@@ -8,7 +8,6 @@ namespace UnityEngine
 {
     public class Camera : Behaviour
     {
-        public bool orthographic = true;
         public float orthographicSize = 5f;
         public static Camera main => Engine.sceneObjects().Where(g => g.activeInHierarchy && g.tag == "MainCamera").Select(g => g.GetComponent<Camera>()).FirstOrDefault(c => c != null && c.enabled);
         public Vector3 ScreenToWorldPoint(Vector3 p)
@@ -105,11 +104,10 @@ namespace UnityEngine
     public class ParticleSystem : Component
     {
         public bool isPlaying { get; private set; }
-        public float simulatedTime { get; private set; }
         internal float radius = 1f;
         public void Play() { isPlaying = true; }
         public void Stop() { isPlaying = false; }
-        public void Simulate(float t, bool withChildren, bool restart) { simulatedTime = restart ? t : simulatedTime + t; }
+        public void Simulate(float t, bool withChildren, bool restart) { }
         public ShapeModule shape => new ShapeModule(this);
 
         /// <summary>Like Unity's modules, a struct that writes through to its system.</summary>

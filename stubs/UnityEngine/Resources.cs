@@ -60,7 +60,7 @@ namespace UnityEngine
         }
     }
 
-    /// <summary>Builds a GameObject tree, outside the scene, from a prefab description (see shared/DESIGN.md).</summary>
+    /// <summary>Builds a GameObject tree, outside the scene, from a prefab description.</summary>
     internal static class Prefab
     {
         internal static GameObject build(JsonObject description)
@@ -84,10 +84,8 @@ namespace UnityEngine
             GameObject go = new GameObject((string)d["name"] ?? "GameObject", false, rect ? new[] { typeof(RectTransform) } : new Type[0]);
             root = root ?? go;
             if (d["tag"] != null) go.tag = (string)d["tag"];
-            if (d["layer"] != null) go.layer = (int)d["layer"];
             if (d["active"] != null) go.activeSelfValue = (bool)d["active"];
             if (d["position"] != null) go.transform.localPosition = (Vector3)value(d["position"], typeof(Vector3));
-            if (d["rotation"] != null) go.transform.localRotation = Quaternion.Euler(0, 0, (float)d["rotation"]);
             if (d["scale"] != null) go.transform.localScale = (Vector3)value(d["scale"], typeof(Vector3));
             foreach (JsonObject c in components.Select(c => c.AsObject()))
             {
@@ -169,7 +167,6 @@ namespace UnityEngine.SceneManagement
 
         public static Scene GetActiveScene() => active;
         public static void LoadScene(int buildIndex) => pending = buildIndex;
-        public static void LoadScene(string name) => pending = Array.IndexOf(sceneNames, name);
 
         internal static void reset() { active = new Scene(); pending = null; Physics2D.reset(); }
 

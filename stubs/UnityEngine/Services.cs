@@ -20,8 +20,7 @@ namespace UnityEngine.Advertisements
         public static bool isInitialized { get; private set; }
         /// <summary>The result every shown video reports; the host's `ad` command sets it.</summary>
         public static ShowResult result = ShowResult.Finished;
-        public static void Initialize(string gameId) => Initialize(gameId, false);
-        public static void Initialize(string gameId, bool testMode) => isInitialized = true;
+        public static void Initialize(string gameId) => isInitialized = true;
         public static bool IsReady() => isInitialized;
         public static void Show(string placementId) => Show(placementId, null);
         public static void Show(string placementId, ShowOptions options)
@@ -52,20 +51,17 @@ namespace UnityEngine.Purchasing
     public static class GooglePlay { public const string Name = "GooglePlay"; }
     public static class AppleAppStore { public const string Name = "AppleAppStore"; }
 
-    public class IDs : IEnumerable<KeyValuePair<string, string>>
+    /// <summary>The per-store ids; no store is reached, so none is kept.</summary>
+    public class IDs : IEnumerable
     {
-        private readonly Dictionary<string, string> byStore = new Dictionary<string, string>();
-        public void Add(string id, params string[] stores) { foreach (string s in stores) byStore[s] = id; }
-        public IEnumerator<KeyValuePair<string, string>> GetEnumerator() => byStore.GetEnumerator();
-        IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
+        public void Add(string id, params string[] stores) { }
+        IEnumerator IEnumerable.GetEnumerator() { yield break; }
     }
 
     public class ProductDefinition
     {
         public string id { get; }
-        public string storeSpecificId { get; }
-        public ProductType type { get; }
-        public ProductDefinition(string id, string storeSpecificId, ProductType type) { this.id = id; this.storeSpecificId = storeSpecificId; this.type = type; }
+        public ProductDefinition(string id) { this.id = id; }
     }
 
     public class ProductMetadata
@@ -122,7 +118,7 @@ namespace UnityEngine.Purchasing
         public static ConfigurationBuilder Instance(IPurchasingModule module, params IPurchasingModule[] more) => new ConfigurationBuilder();
         public ConfigurationBuilder AddProduct(string id, ProductType type, IDs storeIDs)
         {
-            products.Add(new ProductDefinition(id, storeIDs?.FirstOrDefault(p => p.Key == GooglePlay.Name).Value ?? id, type));
+            products.Add(new ProductDefinition(id));
             return this;
         }
     }
@@ -162,7 +158,8 @@ namespace UnityEngine.Purchasing
     }
 }
 
+// The game only names this namespace in a using; a namespace without a type would not reach another assembly.
 namespace UnityEngine.Purchasing.Security
 {
-    public class IAPSecurityException : Exception { }
+    internal class Namespace { }
 }

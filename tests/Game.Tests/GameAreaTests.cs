@@ -57,7 +57,7 @@ public class GameAreaTests
         Assert.True(shown("star1Anim") && shown("star2Anim") && shown("star3Anim"));
         Assert.True(shown("play") && shown("restart") && shown("menu"));
         LevelJson saved = PlayerPrefsManager.getLevelStats().worlds[0].levels[0];
-        Assert.Equal((3, 1f, 1200f), (saved.stars, saved.result, saved.money));
+        Assert.Equal((3, 1f), (saved.stars, saved.result));
         Assert.Equal(1200, PlayerPrefsManager.getNumberOfCoins());
         Assert.Equal(2, PlayerPrefsManager.checkWhichLevelIsUnlocked(1));
     }

@@ -60,6 +60,7 @@ public class ShopTests
         buyCoinPack(false);
         Assert.Equal(0, PlayerPrefsManager.getNumberOfCoins());
         Assert.Equal("0", text("coins"));
+        Assert.Null(Driver.find("Coins-100000"));
     }
 
     [Fact]
