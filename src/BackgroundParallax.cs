@@ -110,8 +110,9 @@ public class BackgroundParallax {
 
             parallaxObject.transform.Translate(deltaX, 0, 0);
             clone.transform.Translate(deltaX, 0, 0);
-            // A still camera counts as moving left.
-            if (currentX > previousX) {
+            // A still camera counts as moving against the layer's drift: left for a positive
+            // speed, right for a negative one.
+            if (currentX > previousX || (currentX == previousX && parallaxSpeed < 0)) {
                 id = -1;
                 if (moveDirection == MoveDirection.LEFT) {
                     moveDirection = MoveDirection.RIGHT;
@@ -130,8 +131,8 @@ public class BackgroundParallax {
 
             if (!isVisible(transformToBeChanged.position.x)) {
                 Vector3 posHelper = transformToBeChanged.position;
-                // With id -1 (camera moving right) the tile goes one tile width right of the other
-                // tile; with id 1 it goes one width left. For extentsX 5 and the other tile at 20,
+                // With id -1 (camera moving right, or still under a leftward drift) the tile goes
+                // one tile width right of the other tile; with id 1 it goes one width left. For extentsX 5 and the other tile at 20,
                 // moving right places it at 30.
                 posHelper.x = opositeTransform.position.x - ((id * extentsX) * 2.0F);
                 transformToBeChanged.position = posHelper;

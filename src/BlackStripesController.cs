@@ -78,9 +78,10 @@ public class BlackStripesController : MonoBehaviour {
 
 	void drawStripesHorizontally()
 	{
-		// Pixels of width beyond the ideal 1280; this is negative on screens narrower than 1280
-		// pixels.
-		float screenDifference = Screen.width - IDEAL_WIDTH * 100;
+		// The screen width scaled to a 720-pixel height, where one unit is 100 pixels, and its
+		// excess over the ideal 1280.
+		float scaledWidth = Screen.width * IDEAL_HEIGHT * 100 / Screen.height;
+		float screenDifference = scaledWidth - IDEAL_WIDTH * 100;
 
 		GameObject leftStripe = new GameObject("leftStripe");
 		GameObject rightStripe = new GameObject("rightStripe");
@@ -89,8 +90,8 @@ public class BlackStripesController : MonoBehaviour {
 		leftStripe.transform.SetParent (Camera.main.transform);
 		rightStripe.transform.SetParent (Camera.main.transform);
 
-		leftStripe.transform.position = new Vector3 (-Screen.width / 200f, 0, 1);
-		rightStripe.transform.position = new Vector3 (Screen.width / 200f, 0, 1);
+		leftStripe.transform.position = new Vector3 (-scaledWidth / 200f, 0, 1);
+		rightStripe.transform.position = new Vector3 (scaledWidth / 200f, 0, 1);
 		leftStripe.transform.localScale = new Vector3 (screenDifference, IDEAL_HEIGHT * 100, 1);
 		rightStripe.transform.localScale = new Vector3 (screenDifference, IDEAL_HEIGHT * 100, 1);
 

@@ -83,7 +83,10 @@ public class CoinMagnes : PowerUp
 			// Starts at 1 to skip the coin's root transform and move only its child images.
 			for (int j = 1; j < images.Length; j++)
 			{
-				coins.Add(images[j]);
+				if (!coins.Contains(images[j]))
+				{
+					coins.Add(images[j]);
+				}
 			}
 		}
 

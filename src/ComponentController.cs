@@ -45,7 +45,7 @@ public class ComponentController
         }
 
         // Each housekeeping task runs once every five frames, so only one runs per frame; the
-        // short counter wraps after 32767.
+        // counter cycles from 0 to 4.
         switch (counter % 5)
         {
             case 0:
@@ -66,7 +66,7 @@ public class ComponentController
                 break;
         }
 
-        counter++;
+        counter = (short)((counter + 1) % 5);
     }
 
     public List<Coin> getActiveCoins()

@@ -1,6 +1,7 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Xml;
 
 /// <summary>
@@ -199,13 +200,13 @@ public class LevelLoader
                 this.gameLength = int.Parse(value);
                 break;
             case "gold":
-                this.goldTime = float.Parse(value);
+                this.goldTime = float.Parse(value, CultureInfo.InvariantCulture);
                 break;
             case "silver":
-                this.silverTime = float.Parse(value);
+                this.silverTime = float.Parse(value, CultureInfo.InvariantCulture);
                 break;
             case "bronze":
-                this.bronzeTime = float.Parse(value);
+                this.bronzeTime = float.Parse(value, CultureInfo.InvariantCulture);
                 break;
         }
     }
@@ -233,8 +234,8 @@ public class LevelLoader
     private void createPowerUp(Dictionary<string, string> powerUpData)
     {
         string name = powerUpData["name"];
-        float posX = float.Parse(powerUpData["posX"]);
-        float posY = float.Parse(powerUpData["posY"]);
+        float posX = float.Parse(powerUpData["posX"], CultureInfo.InvariantCulture);
+        float posY = float.Parse(powerUpData["posY"], CultureInfo.InvariantCulture);
         GameObject goPowerUp = PrefabUtils.getPowerUpFromResources(name);
         Vector2 position = new Vector2(posX, posY);
         goPowerUp.transform.position = position;
@@ -243,8 +244,8 @@ public class LevelLoader
     private Coin createCoin(Dictionary<string, string> coinData)
     {
         string name = coinData["name"];
-        float posX = float.Parse(coinData["posX"]);
-        float posY = float.Parse(coinData["posY"]);
+        float posX = float.Parse(coinData["posX"], CultureInfo.InvariantCulture);
+        float posY = float.Parse(coinData["posY"], CultureInfo.InvariantCulture);
         Vector2 position = new Vector2(posX, posY);
         return new Coin(name, position);
     }
@@ -253,8 +254,8 @@ public class LevelLoader
     {
         Obstacle obstacle = null;
         string name = obstacleData["name"];
-        float posX = float.Parse(obstacleData["posX"]);
-        float posY = float.Parse(obstacleData["posY"]);
+        float posX = float.Parse(obstacleData["posX"], CultureInfo.InvariantCulture);
+        float posY = float.Parse(obstacleData["posY"], CultureInfo.InvariantCulture);
         Vector2 position = new Vector2(posX, posY);
         // Each obstacle type needs its own extra attributes; a missing key or unparsable number
         // throws while loading.
@@ -266,15 +267,15 @@ public class LevelLoader
                 obstacle = new Windmill(position, speed, dir);
                 break;
             case "white-laser":
-                float rot = float.Parse(obstacleData["rot"]);
+                float rot = float.Parse(obstacleData["rot"], CultureInfo.InvariantCulture);
                 obstacle = new WhiteLaser(position, rot);
                 break;
             case "portal":
-                float enterPosX = float.Parse(obstacleData["enterPosX"]);
-                float enterPosY = float.Parse(obstacleData["enterPosY"]);
+                float enterPosX = float.Parse(obstacleData["enterPosX"], CultureInfo.InvariantCulture);
+                float enterPosY = float.Parse(obstacleData["enterPosY"], CultureInfo.InvariantCulture);
                 Vector2 enterPosition = new Vector2(enterPosX, enterPosY);
-                float exitPosX = float.Parse(obstacleData["exitPosX"]);
-                float exitPosY = float.Parse(obstacleData["exitPosY"]);
+                float exitPosX = float.Parse(obstacleData["exitPosX"], CultureInfo.InvariantCulture);
+                float exitPosY = float.Parse(obstacleData["exitPosY"], CultureInfo.InvariantCulture);
                 Vector2 exitPosition = new Vector2(exitPosX, exitPosY);
                 obstacle = new Portal(position, enterPosition, exitPosition);
                 break;
@@ -286,12 +287,12 @@ public class LevelLoader
                 break;
             case "fire":
             case "big-box":
-                float rotation = float.Parse(obstacleData["rot"]);
+                float rotation = float.Parse(obstacleData["rot"], CultureInfo.InvariantCulture);
                 obstacle = new StaticObstacle(name, position, rotation);
                 break;
             case "weight":
-                float forceX = float.Parse(obstacleData["forceX"]);
-                float forceY = float.Parse(obstacleData["forceY"]);
+                float forceX = float.Parse(obstacleData["forceX"], CultureInfo.InvariantCulture);
+                float forceY = float.Parse(obstacleData["forceY"], CultureInfo.InvariantCulture);
                 Vector2 forceVector = new Vector2(forceX, forceY);
                 obstacle = new Weight(position, forceVector);
                 break;
@@ -300,25 +301,25 @@ public class LevelLoader
                 obstacle = new Stone(position, number);
                 break;
             case "gate":
-                float keyPosX = float.Parse(obstacleData["keyPosX"]);
-                float keyPosY = float.Parse(obstacleData["keyPosY"]);
+                float keyPosX = float.Parse(obstacleData["keyPosX"], CultureInfo.InvariantCulture);
+                float keyPosY = float.Parse(obstacleData["keyPosY"], CultureInfo.InvariantCulture);
                 Vector2 keyPosition = new Vector2(keyPosX, keyPosY);
                 obstacle = new Gate(position, keyPosition);
                 break;
             case "magnetic":
-                float width = float.Parse(obstacleData["width"]);
+                float width = float.Parse(obstacleData["width"], CultureInfo.InvariantCulture);
                 obstacle = new Magnetic(position, width);
                 break;
             case "magnes":
-                float magnesRot = float.Parse(obstacleData["rot"]);
+                float magnesRot = float.Parse(obstacleData["rot"], CultureInfo.InvariantCulture);
                 obstacle = new Magnes(position, magnesRot);
                 break;
             case "rocket":
                 obstacle = new Rocket(position);
                 break;
             case "boomerang":
-                float bPosX = float.Parse(obstacleData["backPosX"]);
-                float bPosY = float.Parse(obstacleData["backPosY"]);
+                float bPosX = float.Parse(obstacleData["backPosX"], CultureInfo.InvariantCulture);
+                float bPosY = float.Parse(obstacleData["backPosY"], CultureInfo.InvariantCulture);
                 Vector2 boomerangBackPosition = new Vector2(bPosX, bPosY);
                 obstacle = new Boomerang(position, boomerangBackPosition);
                 break;

@@ -121,12 +121,13 @@ public class ObstacleMover {
     }
 
     /// <summary>
-    /// A bad or empty step makes Parse throw, which sets the step to 0 and turns X snapping off.
+    /// A bad or empty step makes Parse throw, which sets the step to 0 and turns X snapping off. A
+    /// negative step counts as its size.
     /// </summary>
     private void setObstacleStepX() {
         try {
             xPositions = new List<float>();
-            obstacleStepX = float.Parse(obsXStep.text);
+            obstacleStepX = Math.Abs(float.Parse(obsXStep.text));
             float centerX = Camera.main.transform.position.x;
             // With step 2 and xRange 20, count is 10, giving 20 points from centerX-20 up to
             // centerX+18.
@@ -143,7 +144,7 @@ public class ObstacleMover {
     private void setObstacleStepY() {
         try {
             yPositions = new List<float>();
-            obstacleStepY = float.Parse(obsYStep.text);
+            obstacleStepY = Math.Abs(float.Parse(obsYStep.text));
             // Y points are centred on 0, not on the camera. Step 1.1 gives count 6 and points from
             // -6.6 up to 4.4.
             int count = Mathf.RoundToInt(yRange / obstacleStepY);

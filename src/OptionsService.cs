@@ -17,8 +17,8 @@ public class OptionsService : MonoBehaviour
 
 	private void Awake()
 	{
-		// Listeners are added before prefs are loaded, so setting the sliders below fires onSlider
-		// and applies the saved style and volume.
+		// Listeners are added before prefs are loaded, so the saved style and volume are applied
+		// through onSlider even when they equal the sliders' starting values.
 		init();
 		// Loading the robot setting this way also plays the button sound once on open, via the
 		// ROBOT_CAP_SLIDER branch.
@@ -50,8 +50,10 @@ public class OptionsService : MonoBehaviour
 
 	public void fillWithValuesFromPrefs()
 	{
-		optionsObject.musicVolume.slider.value = PlayerPrefsManager.getMusicVolume();
-		optionsObject.musicStyle.slider.value = PlayerPrefsManager.getMusicStyle();
+		optionsObject.musicVolume.slider.SetValueWithoutNotify(PlayerPrefsManager.getMusicVolume());
+		optionsObject.musicVolume.slider.onValueChanged.Invoke(optionsObject.musicVolume.slider.value);
+		optionsObject.musicStyle.slider.SetValueWithoutNotify(PlayerPrefsManager.getMusicStyle());
+		optionsObject.musicStyle.slider.onValueChanged.Invoke(optionsObject.musicStyle.slider.value);
 		optionsObject.robotCap.slider.value = PlayerPrefsManager.getRobotCap();
 	}
 

@@ -131,6 +131,7 @@ public class OutfitService {
 					// anything.
 					switch(bodyPart) {
 						case BodyPart.BODY: BodySprite = sprite; break;
+						case BodyPart.HEAD: HeadSprite = sprite; break;
 						case BodyPart.HAT: HatSprite = sprite; break;
 						case BodyPart.EYES: EyesSprite = sprite; break;
 						case BodyPart.JAWS: JawsSprite = sprite; break;
@@ -155,6 +156,7 @@ public class OutfitService {
 	private BodyPart getBodyPart(string name) {
 		switch (name) {
 			case "BODY": return BodyPart.BODY;
+			case "HEAD": return BodyPart.HEAD;
 			case "HAT": return BodyPart.HAT;
 			case "EYES": return BodyPart.EYES;
 			case "JAWS": return BodyPart.JAWS;

@@ -105,15 +105,13 @@ public class PlayerAnimator
                     resolveAnimation(COLLISION);
                     animStateAir = AnimState.FLY;
                     break;
-                // In the air, GLUE and FIRE reset the ground state, not the air state, so
-                // animStateAir keeps the value it already had.
                 case AnimState.GLUE:
                     resolveAnimation(GLUE);
-                    animStateGround = AnimState.FLY;
+                    animStateAir = AnimState.FLY;
                     break;
                 case AnimState.FIRE:
                     resolveAnimation(FIRE);
-                    animStateGround = AnimState.FLY;
+                    animStateAir = AnimState.FLY;
                     break;
                 case AnimState.ROCKET:
                     resolveAnimation(ROCKET);

@@ -56,12 +56,12 @@ public class PortalCollider
 
     public IEnumerator makePortalSmaller(bool port)
     {
+        // The portal is chosen once, so a later onObstacle does not switch which portal a running
+        // coroutine shrinks.
+        Transform portal = port ? enterPortal : exitPortal;
         // Shrinks by 0.04 per frame: from 1 the last step reaches about 0, over roughly 26 frames.
         for (float i = ONE; i >= 0; i -= SMALLER_STEP)
         {
-            // The portal is chosen each frame, so a new onObstacle can switch which portal a
-            // running coroutine shrinks.
-            Transform portal = port ? enterPortal : exitPortal;
             portal.localScale = new Vector3(i, i, 1);
             yield return null;
         }

@@ -124,7 +124,7 @@ public class RequirmentsController
     private string toTimeFormat(float seconds)
     {
         var ts = TimeSpan.FromSeconds(seconds);
-        // Third field is two digits of milliseconds, e.g. 1234 ms gives "12", 7 ms gives "07".
+        // Third field is the hundredths, e.g. 1234 ms gives "23", 50 ms gives "05".
         return string.Format("{0:D2}:{1:D2}:{2:D2}", ts.Minutes,ts.Seconds,getMiliseconds(ts.Milliseconds));
     }
     
@@ -132,10 +132,8 @@ public class RequirmentsController
     {
         if (miliseconds < 10)
         {
-            return String.Format("0{0:D1}",miliseconds);
+            return String.Format("0{0:D1}",miliseconds / 10);
         }
-        // Takes the first two digits, so 50 ms yields "50" not "05"; two-digit values are shown
-        // unscaled.
-        return miliseconds.ToString().Substring(0, 2);
+        return String.Format("{0:D2}", miliseconds / 10);
     }
 }

@@ -20,7 +20,7 @@ public class Slider
         this.knob = knob;
         this.content = content;
         this.vertical = vertical;
-        this.knobStartingPosition = slider.transform.position.y;
+        this.knobStartingPosition = vertical ? slider.transform.position.y : slider.transform.position.x;
         if(vertical) {
             sliderLength = slider.GetComponent<BoxCollider2D>().bounds.size.y / 2;
             knobSize = knob.GetComponent<SpriteRenderer>().sprite.bounds.size.y / 2;
@@ -34,9 +34,9 @@ public class Slider
         }
         
         //y = ax + b
-        //((edgeKnobPosition + knobStartingPosition), 1) and (-(edgeKnobPosition + knobStartingPosition), 0)
-        aCoefficient = 1 / (2 * (edgeKnobPosition + knobStartingPosition));
-        bCoefficient = 0.5f;
+        //((knobStartingPosition + edgeKnobPosition), 1) and ((knobStartingPosition - edgeKnobPosition), 0)
+        aCoefficient = 1 / (2 * edgeKnobPosition);
+        bCoefficient = 0.5f - aCoefficient * knobStartingPosition;
     }
 
     public void onUpdate(GameObject hit, Vector2 mousePos2D){

@@ -163,6 +163,7 @@ public class SoundManager : MonoBehaviour {
         {
             currentAudioSources[index].audioSource.Play();
         }
+        currentAudioSources.Clear();
     }
     
     public static IEnumerable<T> GetValues<T>() 

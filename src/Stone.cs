@@ -58,7 +58,7 @@ public class Stone : Obstacle
 
 
         // One start position and velocity per index, with the same indices as the stones list.
-        for (int i = 0; i < stoneNumber; i++)
+        for (int i = 0; i < stones.Count; i++)
         {
             // Heights span -2.8 to 2.8 in local space and velocities aim left and up, for example
             // (-5.5, 5).

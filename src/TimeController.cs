@@ -52,8 +52,8 @@ public class TimeController
     private void setTimeOnPlayerStats(float seconds)
     {
         System.TimeSpan ts = System.TimeSpan.FromSeconds(seconds);
-        // Hundredths rounded from milliseconds, e.g. 1236 ms gives 24.
-        var timeString = string.Format("{0:D2}:{1:D2}:{2:D2}", ts.Minutes,ts.Seconds,(ts.Milliseconds + 5)/10);
+        // Hundredths cut from milliseconds, e.g. 1236 ms gives 23.
+        var timeString = string.Format("{0:D2}:{1:D2}:{2:D2}", ts.Minutes,ts.Seconds,ts.Milliseconds/10);
         var pauseTime = string.Format("{0:D2}:{1:D2}", ts.Minutes,ts.Seconds);
         // The pause screen gets the full format and the HUD gets minutes and seconds only, despite
         // the parameter names.

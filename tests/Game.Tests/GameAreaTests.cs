@@ -1,5 +1,8 @@
 using System;
+using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.Advertisements;
 using Xunit;
@@ -125,7 +128,8 @@ public class GameAreaTests
     public void escapePausesAndPlayResumes()
     {
         play(1, 1);
-        Driver.wait(60);
+        flyTo(20.2f, 0);
+        AudioSource coinSound = Driver.find("SoundManager").GetComponents<AudioSource>()[(int)SoundManager.AudioSourceType.COIN];
         Driver.escape();
         float x = player.position.x;
         string time = text("timeStats");
@@ -136,8 +140,12 @@ public class GameAreaTests
         Driver.wait(30);
         Assert.False(shown("pauseComponent"));
         Assert.True(player.position.x > x + 1);
+        // The coin's sound, playing at the first pause, came back with play and has ended since.
+        coinSound.Stop();
         Driver.tap("pause");
         Assert.True(shown("pauseComponent"));
+        Driver.tap("play");
+        Assert.False(coinSound.isPlaying);
     }
 
     [Fact]
@@ -221,6 +229,74 @@ public class GameAreaTests
             Assert.Equal(key, !shown("key"));
             Assert.Equal(key ? 270 : 0, Driver.find("moving_down").transform.eulerAngles.z, 0);
             Assert.Equal(key, player.position.x > 23);
+        }
+    }
+
+    [Fact]
+    public void aLayerDriftingLeftUnderAStillCameraKeepsTheViewCovered()
+    {
+        Engine.reset();
+        SceneParts.camera(3.6f);
+        GameObject background = SceneParts.make("background", null, 0, 0);
+        background.AddComponent<SpriteRenderer>().sprite = SceneParts.sprite("background", 12.8f, 7.2f);
+        GameObject layer = SceneParts.make("layer", null, 0, 0);
+        layer.AddComponent<SpriteRenderer>().sprite = SceneParts.sprite("layer", 12.8f, 7.2f);
+        BackgroundParallax parallax = new BackgroundParallax(new List<GameObject> { layer }, background, new List<float> { -1 }, new List<float> { 0 });
+        // 2000 frames drift the tiles 33 units, past two wraps.
+        for (int i = 0; i < 2000; i++) parallax.onLateUpdate();
+        float[] tiles = UnityEngine.Object.FindObjectsOfType<SpriteRenderer>().Where(r => r.name.StartsWith("layer")).Select(r => r.transform.position.x).OrderBy(x => x).ToArray();
+        Assert.Equal(12.8f, tiles[1] - tiles[0], 3);
+        Assert.InRange(0f, tiles[0], tiles[1]);
+    }
+
+    [Fact]
+    public void onAScreenWiderThanTheGameTheSideBarsCoverOnlyWhatLiesBeyondIt()
+    {
+        Screen.width = 1000;
+        Screen.height = 400;
+        try
+        {
+            play(1, 1);
+            float camera = Camera.main.transform.position.x;
+            // The view is 7.2 high and 18 wide; the playfield is the middle 12.8.
+            Bounds left = TestGame.component<SpriteRenderer>("leftStripe").bounds, right = TestGame.component<SpriteRenderer>("rightStripe").bounds;
+            Assert.Equal((-6.4f, 6.4f), ((float)Math.Round(left.max.x - camera, 3), (float)Math.Round(right.min.x - camera, 3)));
+            Assert.True(left.min.x - camera <= -9 && right.max.x - camera >= 9);
+        }
+        finally
+        {
+            Screen.width = 1280;
+            Screen.height = 720;
+        }
+    }
+
+    [Fact]
+    public void coinsStillTurnOnAfterThirtyTwoThousandFrames()
+    {
+        Engine.reset();
+        Transform robot = new GameObject("player").transform;
+        Coin coin = new Coin("coin-single", new Vector2(30, 0));
+        ComponentController controller = new ComponentController(new List<Obstacle>(), new List<Coin> { coin }, robot);
+        for (int i = 0; i < 32770; i++) controller.onUpdate();
+        robot.position = new Vector3(15, 0, 0);
+        for (int i = 0; i < 5; i++) controller.onUpdate();
+        Assert.Contains(coin, controller.getActiveCoins());
+    }
+
+    [Fact]
+    public void aDeviceWithCommaDecimalsReadsTheLevelsDotDecimals()
+    {
+        CultureInfo culture = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+        try
+        {
+            play(1, 1);
+            // Level 1 puts its first box at y -2.8.
+            Assert.Contains(UnityEngine.Object.FindObjectsOfType<Transform>(), t => t.name == "box" && t.parent == null && Math.Abs(t.position.y + 2.8f) < 0.01f);
+        }
+        finally
+        {
+            CultureInfo.CurrentCulture = culture;
         }
     }
 }

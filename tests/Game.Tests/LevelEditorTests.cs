@@ -29,6 +29,10 @@ public class LevelEditorTests
         // A touch lifted on the placed box, begun off every item, places no copy.
         Driver.drag("up", -1, 2.8f);
         Assert.Single(UnityEngine.Object.FindObjectsOfType<UnityEngine.Transform>(), t => t.name == "box" && t.parent == null);
+        // A negative X step snaps to the grid of its size.
+        Driver.type("obstacleStepX", "-2");
+        Driver.click("applyObstacleStepX");
+        Assert.Equal(-4, dragged("box", -3.6f, 0).x, 3);
     }
 
     [Fact]
