@@ -132,8 +132,8 @@ public class BackgroundParallax {
             if (!isVisible(transformToBeChanged.position.x)) {
                 Vector3 posHelper = transformToBeChanged.position;
                 // With id -1 (camera moving right, or still under a leftward drift) the tile goes
-                // one tile width right of the other tile; with id 1 it goes one width left. For extentsX 5 and the other tile at 20,
-                // moving right places it at 30.
+                // one tile width right of the other tile; with id 1 it goes one width left. For
+                // extentsX 5 and the other tile at 20, moving right places it at 30.
                 posHelper.x = opositeTransform.position.x - ((id * extentsX) * 2.0F);
                 transformToBeChanged.position = posHelper;
 

@@ -130,10 +130,6 @@ public class RequirmentsController
     
     private string getMiliseconds(int miliseconds)
     {
-        if (miliseconds < 10)
-        {
-            return String.Format("0{0:D1}",miliseconds / 10);
-        }
         return String.Format("{0:D2}", miliseconds / 10);
     }
 }
